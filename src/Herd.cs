@@ -126,7 +126,7 @@ public class Herd : Slice {
 
 		// Herders spawn only while the game runs; the timer is not advanced, so one spawns at once
 		// when running resumes.
-		if (GameData.gameState != GameState.RUN_MODE) {
+		if (GameData.gameState != GameState.PLAYING) {
 			return;
 		}
 

@@ -137,7 +137,7 @@ public class Raptor : Enemy
 		{
 			if(MainPlayer.Instance.Damage(primaryAttackDamage, false))
 			{
-				if(GameData.curCharacter == (int) PlayableCharacter.VELO)
+				if(GameData.curCharacter == (int) CharacterType.ROB)
 				{
 					GameServiceManager.Instance.UnlockAchievement(AchievementType.CLEVERGIRL);
 				}

@@ -66,7 +66,7 @@ public class Turret : MonoBehaviour
 		}
 		yield return new WaitForSeconds(waitTime);
 		// When the game isn't running the cycle is skipped but still rescheduled.
-		if(GameData.gameState == GameState.RUNNING)
+		if(GameData.gameState == GameState.PLAYING)
 		{
 			string anim = diagonal ? diagonalAnimation : straightAnimation;
 			AnimationState walk = animation[anim];
@@ -115,7 +115,7 @@ public class Turret : MonoBehaviour
 	private void Fire(bool diagonal)
 	{
 		// Rechecked because state can change during the waits.
-		if(isDead || turretTop == null || projectile == null || GameData.gameState != GameState.RUNNING)
+		if(isDead || turretTop == null || projectile == null || GameData.gameState != GameState.PLAYING)
 		{
 			return;
 		}

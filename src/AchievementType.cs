@@ -1,0 +1,10 @@
+/// <summary>
+/// Game service achievements.
+/// </summary>
+public enum AchievementType {
+	CLEVERGIRL,
+	MAGICWORD,
+	GOTTAGO,
+	SURVIVOR,
+	HERO
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// What a hit can pierce, weakest first.
+/// </summary>
+public enum Piercing {
+	None,
+	Flesh,
+	Wood,
+	Metal
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Where a screenshot is shared.
+/// </summary>
+public enum ShareType {
+	GENERAL,
+	FACEBOOK,
+	TWITTER
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Ambient sound of an area.
+/// </summary>
+public enum SoundscapeType {
+	None,
+	Graveyard,
+	Prison,
+	Town,
+	Woods
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Weather and time of day.
+/// </summary>
+public enum SunStateType {
+	Sunny,
+	Rainy,
+	Night
+}
