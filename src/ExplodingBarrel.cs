@@ -7,7 +7,7 @@ public class ExplodingBarrel : Obstacle
 	
 	private bool didExplode = false;
 	//---------------------------------------------
-	protected virtual void Break()
+	protected override void Break()
 	{
 		// Ensures repeated Break calls play the animation only once.
 		if (didExplode)

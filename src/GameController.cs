@@ -153,6 +153,7 @@ public class GameController : MonoBehaviour {
     GameData.SubmitScore(GameData.GetScore());
     // OpenPlayMenu reads this and plays the intro even when withIntro is false, then clears it.
     wasDeath = true;            // Flag a death for the ads
+    curMenuType = MenuType.DEATH;   // Arrive at the death menu as a death, not from the menu the run started in
     
     // Analytics
     string analyticsString = "death";

@@ -116,6 +116,7 @@ public class LootBox : MonoBehaviour {
 		{
 			return;
 		}
+		touched = true;
 		lootBoxAnim.Play("CrateOpen");
 	}
 

@@ -24,6 +24,8 @@ public class ScrollBox3D : MonoBehaviour {
 	}
 	
 	public void ResetScrollPos() {
+		thisTransform.position = initialPos;
+		scrollPanel.position = initialScrollPanelPos;
 	}
 
 	public void ResetScrollPosOnCharacter() {

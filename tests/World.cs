@@ -1,4 +1,7 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -22,13 +25,30 @@ static class World
 		Host.Reset();
 		if (clean && File.Exists(save)) File.Delete(save);
 		PlayerPrefs.Reload();
+		foreach (KeyValuePair<FieldInfo, object> field in firstValues) field.Key.SetValue(null, Copy(field.Value));
+	}
+
+	/// <summary>The game's static fields as the process starts, taken before any test runs game code.</summary>
+	static readonly List<KeyValuePair<FieldInfo, object>> firstValues = FirstValues();
+
+	static List<KeyValuePair<FieldInfo, object>> FirstValues()
+	{
+		List<KeyValuePair<FieldInfo, object>> values = new List<KeyValuePair<FieldInfo, object>>();
 		foreach (Type type in typeof(GameData).Assembly.GetTypes())
 		{
 			if (type.ContainsGenericParameters) continue;
+			RuntimeHelpers.RunClassConstructor(type.TypeHandle);
 			foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-				if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, null);
-			if (type.TypeInitializer != null) type.TypeInitializer.Invoke(null, null);
+				if (!f.IsLiteral && !f.IsInitOnly) values.Add(new KeyValuePair<FieldInfo, object>(f, Copy(f.GetValue(null))));
 		}
+		return values;
+	}
+
+	static object Copy(object value)
+	{
+		if (value is Array) return ((Array)value).Clone();
+		if (value is ICollection && value.GetType().IsGenericType) return Activator.CreateInstance(value.GetType(), value);
+		return value;
 	}
 
 	public static void Clean() { Restart(true); }

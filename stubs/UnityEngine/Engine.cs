@@ -166,6 +166,12 @@ namespace UnityEngine
 		/// <summary>Per-frame work of the other parts (animation, physics contacts, input), in order.</summary>
 		internal static event Action BeforeUpdate, AfterUpdate, Reset;
 
+		static Engine()
+		{
+			Animation.Init();
+			Physics.Init();
+		}
+
 		internal static void ResetSystems() { if (Reset != null) Reset(); }
 
 		internal static void Register(GameObject go) { objects.Add(go); }
