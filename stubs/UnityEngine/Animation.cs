@@ -30,6 +30,7 @@ namespace UnityEngine
 		public float time;
 		public float speed = 1;
 		public bool enabled;
+		internal bool fresh;
 
 		internal AnimationState(AnimationClip clip) { this.clip = clip; }
 
@@ -86,6 +87,7 @@ namespace UnityEngine
 			}
 			foreach (AnimationState s in states) s.enabled = false;
 			queue.Clear();
+			if (!state.enabled) state.fresh = true;
 			state.enabled = true;
 			if (state.speed >= 0 && state.time >= state.length) state.time = 0;
 			return true;
@@ -120,16 +122,17 @@ namespace UnityEngine
 				foreach (AnimationEvent e in s.clip.events.ToArray())
 				{
 					bool passed = s.speed >= 0
-						? e.time > from && e.time <= to || loop && e.time + s.length > from && e.time + s.length <= to
-						: e.time < from && e.time >= to;
+						? (e.time > from || s.fresh && e.time == from) && e.time <= to || loop && e.time + s.length > from && e.time + s.length <= to
+						: (e.time < from || s.fresh && e.time == from) && e.time >= to;
 					if (passed && !destroyed) gameObject.SendMessage(e.functionName);
 				}
+				s.fresh = false;
 				if (loop) s.time = Mathf.Repeat(to, s.length);
 				else if (to >= s.length && s.speed >= 0 || to <= 0 && s.speed < 0)
 				{
 					s.enabled = false;
 					s.time = s.speed >= 0 ? s.length : 0;
-					if (queue.Count > 0) { string next = queue[0]; queue.RemoveAt(0); AnimationState n = this[next]; if (n != null) { n.enabled = true; n.time = 0; } }
+					if (queue.Count > 0) { string next = queue[0]; queue.RemoveAt(0); AnimationState n = this[next]; if (n != null) { n.enabled = true; n.fresh = true; n.time = 0; } }
 				}
 				else s.time = to;
 			}

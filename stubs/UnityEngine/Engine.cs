@@ -40,6 +40,9 @@ namespace UnityEngine
 			if (Engine.building == 0) Engine.RefreshAll();
 		}
 
+		/// <summary>Every live object, in creation order.</summary>
+		public static IEnumerable<GameObject> Objects { get { return Engine.objects.ToArray(); } }
+
 		/// <summary>Runs one frame of the given length in seconds.</summary>
 		public static void Step(float deltaTime) { Engine.Step(deltaTime); }
 
