@@ -42,7 +42,7 @@ static class TitleScene
 		gc.lootBoxMenu = LootBoxMenu(canvas, gc);
 		gc.coinsMenu = CoinsMenu(canvas, gc, unibill);
 		gc.deathMenu = DeathMenu(canvas, gc, unibill, ads);
-		gc.settingsMenu = SettingsMenu(canvas, gc);
+		gc.settingsMenu = SettingsMenu(canvas, gc, unibill);
 		gc.controlsMenu = ControlsMenu(canvas, gc);
 		Hud(canvas, gc);
 
@@ -322,7 +322,7 @@ static class TitleScene
 		return menu;
 	}
 
-	static SettingsMenuController SettingsMenu(Transform canvas, GameController gc)
+	static SettingsMenuController SettingsMenu(Transform canvas, GameController gc, UnibillWiz unibill)
 	{
 		GameObject go = Build.Ui("SettingsMenu", canvas);
 		SettingsMenuController menu = go.AddComponent<SettingsMenuController>();
@@ -334,6 +334,7 @@ static class TitleScene
 		menu.signOutButton = Build.Button("SignOut", t, menu.SignOut);
 		Build.Button("Controls", t, gc.OpenControlsMenu).AddComponent<ControlButton>().gameController = gc;
 		Build.Button("Support", t, Build.Add<SendEmailToSupport>("SupportMail", t).SendEmail);
+		Build.Button("RestorePurchases", t, unibill.RestoreTransactions);
 		Build.Button("Back", t, () => gc.OpenPlayMenu(false));
 		return menu;
 	}

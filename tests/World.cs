@@ -21,6 +21,7 @@ static class World
 	public static void Restart(bool clean = false)
 	{
 		Environment.SetEnvironmentVariable("PLAYERPREFS_PATH", save);
+		Environment.SetEnvironmentVariable("RANDOM_SEED", "1");
 		UnityEngine.Random.seed = 1;
 		Host.Reset();
 		if (clean && File.Exists(save)) File.Delete(save);

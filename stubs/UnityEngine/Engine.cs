@@ -75,6 +75,10 @@ namespace UnityEngine
 			Time.deltaTime = 0;
 			Time.frameCount = 0;
 			Application.loadedLevelName = "";
+			AudioListener.volume = 1;
+			Input.touches = new Touch[0];
+			Input.mouseButtonHeld = false;
+			Input.keysDown.Clear();
 		}
 	}
 

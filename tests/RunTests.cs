@@ -1,0 +1,153 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Jobs of a run: start, hops, the map, fights and deaths.</summary>
+public class RunTests
+{
+	[Fact]
+	public void StartOpensTheStartMenuWithTheSaveLoaded()
+	{
+		World.Clean();
+		PlayerPrefs.SetInt("numCoins", 250);
+		PlayerPrefs.Save();
+
+		Game game = Game.Title(clean: false);
+
+		Assert.Equal(MenuType.START, GameController.curMenuType);
+		Assert.Contains("buttons: Play, Characters, Weapons, Coins, Settings", game.Screen);
+		Assert.Equal("250", game.Text("Coins"));
+	}
+
+	[Fact]
+	public void PlayHopsForwardATapHopsAgainAndTheMapStreamsAhead()
+	{
+		Game game = Game.Title().Do("click Play", "wait 0.5");
+		Assert.Equal(GameState.PLAYING, GameData.gameState);
+		Assert.Equal(1, GameData.GetScore());
+
+		game.Do("tap", "wait 0.5");
+
+		Assert.Equal(2, GameData.GetScore());
+		Assert.Equal(2, game.Row);
+		Assert.NotNull(MapGenerator.Instance.SliceAt(game.Row + 9));
+	}
+
+	[Fact]
+	public void SwipesTurnAndHopSidewaysAndBackAndAnObstacleBlocksAHop()
+	{
+		// The tutorial's path: lane 5 up to row 3, which opens to lanes 5 to 7; row 4 is blocked at lane 5.
+		Game game = Game.Title().Do("click Play", "wait 0.5", "tap", "wait 0.5", "tap", "wait 0.5");
+		Assert.Equal(3, game.Row);
+
+		game.Do("tap", "wait 0.5");
+		Assert.Equal(3, game.Row);
+
+		game.Do("swipe right", "wait 0.5");
+		Assert.Equal(6, game.Lane);
+		game.Do("swipe left", "wait 0.5");
+		Assert.Equal(5, game.Lane);
+		game.Do("swipe down", "wait 0.5");
+		Assert.Equal(2, game.Row);
+	}
+
+	[Fact]
+	public void TheFirstRunIsTheTutorialAndLaterRunsStartWithAClearing()
+	{
+		Game game = Game.Title();
+		Assert.IsType<Tutorial>(MapGenerator.Instance.SliceAt(0));
+		game.Quit();
+
+		Game.Title(clean: false);
+		Assert.IsType<Clearing>(MapGenerator.Instance.SliceAt(0));
+	}
+
+	[Fact]
+	public void AnAttackKillsARaptor()
+	{
+		Game game = Game.Title().Do("click Play", "wait 0.5");
+		Raptor raptor = Raptor.Create(MapGenerator.Instance.SliceAt(game.Row + 1), game.Lane);
+
+		game.Do("press N", "wait 0.2", "release N");
+
+		Assert.True(raptor == null);
+		Assert.False(game.Player.IsDead());
+	}
+
+	[Fact]
+	public void BitesEndTheRunAndTheDeathMenuAwardsTheScoreAsXpAndSavesTheTopScore()
+	{
+		Game game = Game.Title().Do("click Play", "wait 0.5", "tap", "wait 0.5");
+		Raptor.Create(MapGenerator.Instance.SliceAt(game.Row + 1), game.Lane);
+
+		game.Do("wait 20");
+
+		Assert.True(game.Player.IsDead());
+		Assert.Equal(MenuType.DEATH, GameController.curMenuType);
+		Assert.Equal(98, GameData.GetXPRemaining());
+		PlayerPrefs.Reload();
+		Assert.Equal(2, PlayerPrefs.GetInt("topScore"));
+	}
+}
+
+/// <summary>Jobs after a run: sharing, progress kept across restarts, and the game services.</summary>
+public class AfterRunTests
+{
+	static Game DieAtRow(Game game, int hops)
+	{
+		game.Do("click Play", "wait 0.5");
+		for (int i = 1; i < hops; i++) game.Do("tap", "wait 0.5");
+		Raptor.Create(MapGenerator.Instance.SliceAt(game.Row + 1), game.Lane);
+		return game.Do("wait 20");
+	}
+
+	[Fact]
+	public void SharingTheDeathScreenshotReachesTheShareService()
+	{
+		Game game = DieAtRow(Game.Title(), 1).Do("click Share", "wait 1", "click ShareImage");
+
+		Assert.Contains("Share to any app", game.Log);
+		Assert.Contains("(image 256x256)", game.Log);
+	}
+
+	[Fact]
+	public void CoinsXpAndTheTopScoreSurviveARestart()
+	{
+		World.Clean();
+		PlayerPrefs.SetInt("numCoins", 70);
+		PlayerPrefs.Save();
+		DieAtRow(Game.Title(clean: false), 2).Quit();
+
+		Game.Title(clean: false);
+
+		Assert.Equal(70, GameData.GetNumCoins());
+		Assert.Equal(98, GameData.GetXPRemaining());
+		Assert.Equal(2, GameData.GetTopScore());
+	}
+
+	[Fact]
+	public void AnAchievementUnlockedSignedOutWaitsAndIsSentOnSignIn()
+	{
+		Game game = Game.Title();
+		GameServiceManager.Instance.UnlockAchievement(AchievementType.CLEVERGIRL);
+		Assert.Equal(1, PlayerPrefs.GetInt("cleverGirlAchievement"));
+		Assert.Empty(UM_GameServiceManager.unlockedAchievements);
+
+		DieAtRow(game, 1).Do("click Leaderboard", "click SignIn");
+
+		Assert.Equal(2, PlayerPrefs.GetInt("cleverGirlAchievement"));
+		Assert.Contains("cleverGirlAchievement", UM_GameServiceManager.unlockedAchievements);
+	}
+
+	[Fact]
+	public void ANewTopScoreIsSubmittedToTheLeaderboardWhenSignedIn()
+	{
+		World.Clean();
+		PlayerPrefs.SetInt("hasLoggedIn", 1);
+		PlayerPrefs.Save();
+
+		DieAtRow(Game.Title(clean: false), 2);
+
+		Assert.Equal(2, UM_GameServiceManager.bestScores["top_hop_score"]);
+	}
+}
