@@ -179,7 +179,7 @@ public class Session
 		s.AppendLine("panels: " + string.Join(", ", Host.Objects.Where(go => go.activeInHierarchy && go.transform.parent != null
 			&& (go.transform.parent.name == "Canvas" || go.transform.parent.name == "PlayUI")).Select(go => go.name)));
 		s.AppendLine("buttons: " + string.Join(", ", Shown<Button>().Select(b => b.name).Distinct()));
-		foreach (Text t in Shown<Text>().Where(t => t.text != ""))
+		foreach (Text t in Shown<Text>().Where(t => t.enabled && t.text != ""))
 			s.AppendLine("  " + t.name + ": " + t.text.Replace(Environment.NewLine, " / "));
 		HeartScript hearts = Shown<HeartScript>().FirstOrDefault();
 		if (hearts != null)
