@@ -23,10 +23,6 @@ namespace UnionAssets.FLE
 			if (listeners.TryGetValue(eventName, out list)) list.Remove(handler);
 		}
 
-		public void addEventListener(string eventName, Action handler) { Listen(eventName, handler); }
-		public void addEventListener(string eventName, Action<object> handler) { Listen(eventName, handler); }
-		public void removeEventListener(string eventName, Action handler) { Unlisten(eventName, handler); }
-		public void removeEventListener(string eventName, Action<object> handler) { Unlisten(eventName, handler); }
 
 		public void dispatch(string eventName) { dispatch(eventName, null); }
 

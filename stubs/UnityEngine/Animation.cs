@@ -34,7 +34,6 @@ namespace UnityEngine
 
 		internal AnimationState(AnimationClip clip) { this.clip = clip; }
 
-		public string name { get { return clip.name; } }
 		public float length { get { return clip.length; } }
 	}
 
@@ -56,6 +55,7 @@ namespace UnityEngine
 		internal static void Init() { }
 
 		public Animation() { all.Add(this); }
+
 
 		/// <summary>Host side: adds a clip under its name.</summary>
 		public void AddClip(AnimationClip clip)

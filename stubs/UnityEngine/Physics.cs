@@ -22,7 +22,6 @@ namespace UnityEngine
 		public float distance;
 		public Collider collider;
 
-		public Transform transform { get { return collider.transform; } }
 	}
 
 	public class Collision
@@ -30,7 +29,6 @@ namespace UnityEngine
 		public Collider collider;
 
 		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
 	}
 
 	public class Collider : Component

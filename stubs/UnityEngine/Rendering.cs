@@ -113,7 +113,6 @@ namespace UnityEngine
 			if (withChildren) foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>()) p.playing = true;
 		}
 		public void Stop() { playing = false; }
-		public void Clear() { particleCount = 0; }
 		public void Emit(int count) { particleCount += count; }
 		public void Emit(Vector3 position, Vector3 velocity, float size, float lifetime, Color color) { particleCount++; }
 		public void Simulate(float t, bool withChildren, bool restart) { }
