@@ -26,12 +26,13 @@ namespace UnityEngine
 
 	public sealed class AnimationState
 	{
-		public readonly AnimationClip clip;
+		public AnimationClip clip;
 		public float time;
 		public float speed = 1;
 		public bool enabled;
 		internal bool fresh;
 
+		internal AnimationState() { }
 		internal AnimationState(AnimationClip clip) { this.clip = clip; }
 
 		public float length { get { return clip.length; } }

@@ -52,11 +52,11 @@ namespace UnityEngine
 			for (float t = 0; t < seconds - 1e-4f; t += frameTime) Engine.Step(frameTime);
 		}
 
-		public static void ApplicationPause(bool paused) { Engine.Broadcast("OnApplicationPause", paused, true); }
+		public static void ApplicationPause(bool paused) { Engine.Broadcast("OnApplicationPause", paused); }
 
 		public static void ApplicationQuit()
 		{
-			Engine.Broadcast("OnApplicationQuit", null, false);
+			Engine.Broadcast("OnApplicationQuit", null);
 			PlayerPrefs.Save();
 		}
 
@@ -147,7 +147,7 @@ namespace UnityEngine
 			return true;
 		}
 
-		internal static void Send(GameObject go, string name, object value, bool hasValue, SendMessageOptions options)
+		internal static void Send(GameObject go, string name, object value, SendMessageOptions options)
 		{
 			bool received = false;
 			if (go.activeInHierarchy)
@@ -223,7 +223,7 @@ namespace UnityEngine
 			if (!b.gameObject.activeInHierarchy) StopCoroutines(b);
 		}
 
-		internal static void Broadcast(string message, object arg, bool hasArg)
+		internal static void Broadcast(string message, object arg)
 		{
 			foreach (MonoBehaviour b in new List<MonoBehaviour>(behaviours))
 				if (!b.destroyed && b.live) Messages.Call(b, message, arg);
@@ -467,7 +467,7 @@ namespace UnityEngine
 		{
 			if (type.IsArray) return Serialized(type.GetElementType());
 			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return Serialized(type.GetGenericArguments()[0]);
-			return type.IsValueType || type == typeof(string) || typeof(Object).IsAssignableFrom(type)
+			return type.IsValueType || type == typeof(string) || typeof(Object).IsAssignableFrom(type) || type.Assembly == typeof(Object).Assembly
 				|| (type.IsClass && type.IsSerializable && !typeof(Delegate).IsAssignableFrom(type) && !type.IsGenericType);
 		}
 
@@ -494,7 +494,7 @@ namespace UnityEngine
 				foreach (object item in (IList)value) copy.Add(CopyValue(item, map));
 				return copy;
 			}
-			if (type.IsClass && type != typeof(string))
+			if (type.IsClass && type != typeof(string) && !(value is Delegate))
 			{
 				object copy = Activator.CreateInstance(type, true);
 				CopyFields(value, copy, map);
