@@ -30,6 +30,24 @@ class Game
 		return game;
 	}
 
+	/// <summary>Starts from a save that holds one value, as an earlier session left it.</summary>
+	public static Game TitleWithSave(string key, int value)
+	{
+		World.Clean();
+		PlayerPrefs.SetInt(key, value);
+		PlayerPrefs.Save();
+		return Title(clean: false);
+	}
+
+	/// <summary>Starts a run, hops forward to the given score, and lets a raptor bite the player to death.</summary>
+	public Game DieAtScore(int score)
+	{
+		Do("click Play", "wait 0.5");
+		for (int i = 1; i < score; i++) Do("tap", "wait 0.5");
+		Raptor.Create(MapGenerator.Instance.SliceAt(Row + 1), Lane);
+		return Do("wait 20");
+	}
+
 	public Game Do(params string[] lines)
 	{
 		foreach (string line in lines) session.Run(line);

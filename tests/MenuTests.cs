@@ -5,18 +5,10 @@ using Object = UnityEngine.Object;
 /// <summary>Jobs of the menus: characters, upgrades, the loot box, the store, settings, controls, pause and back.</summary>
 public class MenuTests
 {
-	static Game WithSave(string key, int value)
-	{
-		World.Clean();
-		PlayerPrefs.SetInt(key, value);
-		PlayerPrefs.Save();
-		return Game.Title(clean: false);
-	}
-
 	[Fact]
 	public void AnUnlockedCharacterPlaysTheNextRunWithItsHeroAndALockedOneShowsItsLevelAndPrice()
 	{
-		Game game = WithSave("xpLevel", 100).Do("click Characters", "scroll 0.2");
+		Game game = Game.TitleWithSave("xpLevel", 100).Do("click Characters", "scroll 0.2");
 		Assert.Equal("Chaotician", game.Text("Name"));
 		Assert.Equal("LEVEL 38 / REQUIRED", game.Text("Requirement").Replace(System.Environment.NewLine, " / "));
 		Assert.Equal("$0.99", game.Text("Price"));
@@ -30,7 +22,7 @@ public class MenuTests
 	[Fact]
 	public void CoinsBuyAPowerUpLevelAndWithoutCoinsTheCoinsMenuOpens()
 	{
-		Game game = WithSave("numCoins", 150).Do("click Weapons");
+		Game game = Game.TitleWithSave("numCoins", 150).Do("click Weapons");
 		Assert.Equal("Magnet", game.Text("Name"));
 
 		game.Do("click Upgrade");
@@ -45,7 +37,7 @@ public class MenuTests
 	[Fact]
 	public void TheLootBoxGivesCoinsAndASecondTapClosesIt()
 	{
-		Game game = WithSave("numCoins", 150).Do("click Weapons", "scroll 1", "click BuyLootBox", "wait 1");
+		Game game = Game.TitleWithSave("numCoins", 150).Do("click Weapons", "scroll 1", "click BuyLootBox", "wait 1");
 		Assert.Equal(MenuType.LOOTBOX, GameController.curMenuType);
 
 		game.Do("click Crate", "wait 1.5");

@@ -8,11 +8,7 @@ public class RunTests
 	[Fact]
 	public void StartOpensTheStartMenuWithTheSaveLoaded()
 	{
-		World.Clean();
-		PlayerPrefs.SetInt("numCoins", 250);
-		PlayerPrefs.Save();
-
-		Game game = Game.Title(clean: false);
+		Game game = Game.TitleWithSave("numCoins", 250);
 
 		Assert.Equal(MenuType.START, GameController.curMenuType);
 		Assert.Contains("buttons: Play, Characters, Weapons, Coins, Settings", game.Screen);
@@ -77,10 +73,7 @@ public class RunTests
 	[Fact]
 	public void BitesEndTheRunAndTheDeathMenuAwardsTheScoreAsXpAndSavesTheTopScore()
 	{
-		Game game = Game.Title().Do("click Play", "wait 0.5", "tap", "wait 0.5");
-		Raptor.Create(MapGenerator.Instance.SliceAt(game.Row + 1), game.Lane);
-
-		game.Do("wait 20");
+		Game game = Game.Title().DieAtScore(2);
 
 		Assert.True(game.Player.IsDead());
 		Assert.Equal(MenuType.DEATH, GameController.curMenuType);
@@ -93,18 +86,10 @@ public class RunTests
 /// <summary>Jobs after a run: sharing, progress kept across restarts, and the game services.</summary>
 public class AfterRunTests
 {
-	static Game DieAtRow(Game game, int hops)
-	{
-		game.Do("click Play", "wait 0.5");
-		for (int i = 1; i < hops; i++) game.Do("tap", "wait 0.5");
-		Raptor.Create(MapGenerator.Instance.SliceAt(game.Row + 1), game.Lane);
-		return game.Do("wait 20");
-	}
-
 	[Fact]
 	public void SharingTheDeathScreenshotReachesTheShareService()
 	{
-		Game game = DieAtRow(Game.Title(), 1).Do("click Share", "wait 1", "click ShareImage");
+		Game game = Game.Title().DieAtScore(1).Do("click Share", "wait 1", "click ShareImage");
 
 		Assert.Contains("Share to any app", game.Log);
 		Assert.Contains("(image 256x256)", game.Log);
@@ -113,10 +98,7 @@ public class AfterRunTests
 	[Fact]
 	public void CoinsXpAndTheTopScoreSurviveARestart()
 	{
-		World.Clean();
-		PlayerPrefs.SetInt("numCoins", 70);
-		PlayerPrefs.Save();
-		DieAtRow(Game.Title(clean: false), 2).Quit();
+		Game.TitleWithSave("numCoins", 70).DieAtScore(2).Quit();
 
 		Game.Title(clean: false);
 
@@ -133,7 +115,7 @@ public class AfterRunTests
 		Assert.Equal(1, PlayerPrefs.GetInt("cleverGirlAchievement"));
 		Assert.Empty(UM_GameServiceManager.unlockedAchievements);
 
-		DieAtRow(game, 1).Do("click Leaderboard", "click SignIn");
+		game.DieAtScore(1).Do("click Leaderboard", "click SignIn");
 
 		Assert.Equal(2, PlayerPrefs.GetInt("cleverGirlAchievement"));
 		Assert.Contains("cleverGirlAchievement", UM_GameServiceManager.unlockedAchievements);
@@ -142,11 +124,7 @@ public class AfterRunTests
 	[Fact]
 	public void ANewTopScoreIsSubmittedToTheLeaderboardWhenSignedIn()
 	{
-		World.Clean();
-		PlayerPrefs.SetInt("hasLoggedIn", 1);
-		PlayerPrefs.Save();
-
-		DieAtRow(Game.Title(clean: false), 2);
+		Game.TitleWithSave("hasLoggedIn", 1).DieAtScore(2);
 
 		Assert.Equal(2, UM_GameServiceManager.bestScores["top_hop_score"]);
 	}
