@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -228,22 +229,43 @@ static class TitleScene
 		Animation anim = crate.AddComponent<Animation>();
 		Build.Clip(anim, "CrateIn", 0.5f);
 		Build.Clip(anim, "CratePulse", 1).wrapMode = WrapMode.Loop;
-		Build.Clip(anim, "CrateOpen", 1, 0.5f, "GiveCoins", 0.9f, "ShowItemUIText");
+		Build.Clip(anim, "CrateOpen", 1, 0.5f, "GiveLoot", 0.9f, "ShowItemUIText");
 		LootBox box = menu.lootBox = crate.AddComponent<LootBox>();
 		crate.AddComponent<Button>().onClick.AddListener(box.OpenLootBox);
 		box.lootBoxAnim = anim;
 		box.gc = gc;
-		GameObject reward = Build.Ui("CoinReward", crate.transform);
-		reward.AddComponent<Animation>();
-		TrophyItem coins = reward.AddComponent<TrophyItem>();
-		coins.trophyName = "Coins";
-		box.items = new[] { coins };
+		List<TrophyItem> items = new List<TrophyItem> { Trophy(crate.transform, "Coins", "Coins") };
+		for (UpgradeItemType w = UpgradeItemType.PISTOL; w <= UpgradeItemType.LIGHTNING; w++)
+		{
+			TrophyItem weapon = Trophy(crate.transform, w + " Trophy", w.ToString());
+			weapon.itemType = w;
+			items.Add(weapon);
+		}
+		for (CharacterType c = CharacterType.ELLE; c <= CharacterType.ROB; c++)
+		{
+			TrophyItem character = Trophy(crate.transform, characterNames[(int)c] + " Trophy", characterNames[(int)c]);
+			character.isCharacter = true;
+			character.characterType = c;
+			items.Add(character);
+		}
+		box.items = items.ToArray();
 		box.itemName = Build.Text("ItemName", crate.transform);
 		box.description = Build.Text("ItemDescription", crate.transform);
 		box.trophyCount = Build.Text("TrophyCount", crate.transform);
 		box.coinText = CoinCounter(go.transform);
 		box.playButton = Build.Button("PlayWithCharacter", crate.transform, box.PlayGameWithNewTrophyCharacter);
 		return menu;
+	}
+
+	/// <summary>A reward the crate holds: coins or a weapon or character trophy, with its animation.</summary>
+	static TrophyItem Trophy(Transform crate, string trophyName, string thingName)
+	{
+		GameObject go = Build.Ui(trophyName, crate);
+		go.AddComponent<Animation>();
+		TrophyItem item = go.AddComponent<TrophyItem>();
+		item.trophyName = trophyName;
+		item.thingName = thingName;
+		return item;
 	}
 
 	static CoinsMenuController CoinsMenu(Transform canvas, GameController gc, UnibillWiz unibill)
@@ -271,6 +293,7 @@ static class TitleScene
 			p.payButton = pay;
 			p.coinText = counter;
 		}
+		unibill.coinPacks = packs;
 		Build.Button("Back", t, gc.OpenLastMenu);
 		return menu;
 	}

@@ -136,8 +136,8 @@ public class DeathMenuController : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Only a DEATH arrival runs the ad, XP and offer logic; arriving from LOOTBOX just resets the
-	/// share panel.
+	/// Only the first DEATH arrival since the menu was shown runs the ad, XP and offer logic (the
+	/// back key reopens it as DEATH); arriving from LOOTBOX just resets the share panel.
 	/// </summary>
 	public void Open(MenuType lastMenuType)
 	{
@@ -151,9 +151,9 @@ public class DeathMenuController : MonoBehaviour {
 		
 		isShowingTImer = false;
 		
-		if (lastMenuType == MenuType.DEATH)
+		if (lastMenuType == MenuType.DEATH && !didHopScoreXP)
 		{
-			
+			didHopScoreXP = true;
 			
 			// An ad shows when more than 120 seconds have passed since the last one, or when
 			// adOfferedInARow is 0, which is only true on the first death since launch because the
@@ -480,6 +480,7 @@ public class DeathMenuController : MonoBehaviour {
 	/// </summary>
 	void OnEnable()
 	{
+		didHopScoreXP = false;
 		if (isShowingTImer)
 		{
 			if (rewardTimer.GetTimeLeftString() == "END")

@@ -120,9 +120,27 @@ public class LootBox : MonoBehaviour {
 		lootBoxAnim.Play("CrateOpen");
 	}
 
+	/// <summary>
+	/// The first crate ever gives coins; later ones pick any item with equal chance: index 0 gives
+	/// coins, another index shows that trophy and counts it.
+	/// </summary>
 	public void GiveLoot()
 	{
+		randVal = (GameData.firstCrateDone == 0) ? 0 : UnityEngine.Random.Range(0, items.Length);
+		if (randVal == 0)
+		{
+			GiveCoins();
+			return;
+		}
 
+		items[randVal].gameObject.SetActive(true);
+		Animation anim = items[randVal].GetComponent<Animation>();
+		anim.Play ();
+
+		if (items[randVal].isCharacter) GameData.UnlockCharacter(items[randVal].characterType);
+		else GameData.IncreasePickupLevel(items[randVal].itemType);
+
+		GameData.Save ();
 	}
 
 	/// <summary>

@@ -59,10 +59,10 @@ public class MenuItemPicker : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Resets the item when the menu is hidden so it is not left enlarged; skipped before Start has
-	/// stored the original pose.
+	/// Resets the item when the menu is shown again, so it is not left enlarged or selected (a hidden
+	/// object gets no message); skipped before Start has stored the original pose.
 	/// </summary>
-	void OnDisable() {
+	void OnEnable() {
 		if(started) {
 			objectTransform.localScale = normSize;
 			isSelected = false;

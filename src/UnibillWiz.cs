@@ -17,6 +17,7 @@ public class UnibillWiz : MonoBehaviour {
 	public MenuCharacter gene;
 	
 	public DeathMenuController deathMenu;
+	public MenuItemCoins[] coinPacks;
 
     public static bool isConnected;
 
@@ -67,8 +68,8 @@ public class UnibillWiz : MonoBehaviour {
 
 		UnityEngine.Cloud.Analytics.UnityAnalytics.Transaction(item.Id, item.priceInLocalCurrency, item.isoCurrencySymbol, null, null);
 
-		// Inventory position picks the character menu, so coin packs and other items past the
-		// characters fall into the default branch.
+		// Inventory position picks the character menu; items past the characters go to the coin
+		// pack of that inventory index.
 		int indx = GetIndexInList(item);
 		switch(indx) {
 		case (int)Items.CHAR_ELLE: elle.PurchaseSucceeded(); break;
@@ -81,7 +82,11 @@ public class UnibillWiz : MonoBehaviour {
 		case (int)Items.CHAR_MERC: merc.PurchaseSucceeded(); break;
 		case (int)Items.CHAR_ROB: rob.PurchaseSucceeded(); break;
 		case (int)Items.CHAR_GENE: gene.PurchaseSucceeded(); break;
-		default :Debug.Log("WIZZ: PROBLEM - unibill index is out of range of items!"); break;
+		default :
+			MenuItemCoins pack = System.Array.Find(coinPacks, p => p.unibillIndx == indx);
+			if(pack != null) pack.PurchaseSucceeded();
+			else Debug.Log("WIZZ: PROBLEM - unibill index is out of range of items!");
+			break;
 		}
 
 	

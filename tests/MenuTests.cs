@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -17,6 +18,14 @@ public class MenuTests
 
 		Assert.Equal((int)CharacterType.ELLE, GameData.curCharacter);
 		Assert.NotNull(Object.FindObjectOfType<ProjectileHero>());
+	}
+
+	[Fact]
+	public void ACharacterPickedOnTheNextVisitToTheMenuPlays()
+	{
+		Game.TitleWithSave("xpLevel", 1000).Do("click Characters", "scroll 0.1", "click Back", "click Characters", "scroll 0.1", "click PlayCharacter");
+
+		Assert.Equal((int)CharacterType.ELLE, GameData.curCharacter);
 	}
 
 	[Fact]
@@ -46,6 +55,31 @@ public class MenuTests
 
 		game.Do("click Crate", "wait 1");
 		Assert.Equal(MenuType.WEAPONS, GameController.curMenuType);
+	}
+
+	[Fact]
+	public void LaterLootBoxesGiveTrophiesThatTheWeaponsMenuCounts()
+	{
+		Game game = Game.TitleWithSave("numCoins", 5000).Do("click Weapons");
+		int w = 0;
+		for (int crates = 0; w == 0; crates++)
+		{
+			Assert.True(crates < 20);
+			game.Do("scroll 1", "click BuyLootBox", "wait 1", "click Crate", "wait 1.5", "click Crate", "wait 1");
+			w = Enumerable.Range(1, 6).FirstOrDefault(i => GameData.GetWeaponTrophiesCollected((UpgradeItemType)i) > 0);
+		}
+
+		game.Do("scroll " + w / 7f);
+		Assert.Equal("1 / " + GameData.GetWeaponTrophiesNeeded((UpgradeItemType)w), game.Text("Trophies"));
+	}
+
+	[Fact]
+	public void ACompletedCoinPackPurchaseAddsItsCoins()
+	{
+		Game.Title();
+		Unibiller.CompletePurchaseForTest(System.Array.Find(Unibiller.AllPurchasableItems, item => item.Id == "coins.1000"));
+
+		Assert.Equal(1000, GameData.GetNumCoins());
 	}
 
 	[Fact]

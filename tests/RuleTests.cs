@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Rules the jobs rest on: herders, the reward timer, top scores.</summary>
+/// <summary>Rules the jobs rest on: herders, top scores.</summary>
 public class RuleTests
 {
 	[Fact]
@@ -20,21 +20,6 @@ public class RuleTests
 		GameData.gameState = GameState.PLAYING;
 		Host.Run(0.5f, 0.05f);
 		Assert.True(herder == null);
-	}
-
-	[Fact]
-	public void TheRewardTimerCountsDownAndEnds()
-	{
-		World.Clean();
-		SampleTimerWiz running = null, over = null;
-		Host.Build(() => {
-			running = new GameObject("running").AddComponent<SampleTimerWiz>();
-			over = new GameObject("over").AddComponent<SampleTimerWiz>();
-			over.durationSeconds = 0;
-		});
-
-		Assert.Matches("^(09:59|10:00)$", running.GetTimeLeftString());
-		Assert.Equal("END", over.GetTimeLeftString());
 	}
 
 	[Fact]

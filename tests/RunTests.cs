@@ -81,6 +81,15 @@ public class RunTests
 		PlayerPrefs.Reload();
 		Assert.Equal(2, PlayerPrefs.GetInt("topScore"));
 	}
+
+	[Fact]
+	public void TheBackKeyOnTheDeathMenuDoesNotGrantTheRunAgain()
+	{
+		Game.Title().DieAtScore(2).Do("key Escape", "wait 2", "key Escape", "wait 2").Quit();
+
+		PlayerPrefs.Reload();
+		Assert.Equal(2, PlayerPrefs.GetInt("xpLevel"));
+	}
 }
 
 /// <summary>Jobs after a run: sharing, progress kept across restarts, and the game services.</summary>
