@@ -58,6 +58,15 @@ static class Prefabs
 		ExplodingBarrel exploding = barrel.AddComponent<ExplodingBarrel>();
 		exploding.breakable = true;
 		exploding.health = 1;
+		Build.Clip(barrel.AddComponent<Animation>(), "explode", 1, 0.2f, "Explode");
+		GameObject blast = Template("Explosion");
+		Explosion explosion = blast.AddComponent<Explosion>();
+		explosion.layers = 1 << PlayerLayer | 1 << EnemyLayer | 1 << ObstacleLayer;
+		explosion.range = 1;
+		explosion.damage = 2;
+		explosion.impactStrength = ImpactStrength.High;
+		explosion.duration = 1;
+		exploding.explosionObject = blast;
 		ProbabilisticPrefab[] inner = {
 			new ProbabilisticPrefab { prefab = tree, weight = 3 },
 			new ProbabilisticPrefab { prefab = rock, weight = 2 },

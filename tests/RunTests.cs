@@ -71,6 +71,19 @@ public class RunTests
 	}
 
 	[Fact]
+	public void BreakingABarrelBlowsUpTheRaptorAndHurtsThePlayerBesideIt()
+	{
+		// Down to lane 4, row -2, above a barrel; the raptor stands beside the player, at the barrel's corner.
+		Game game = Game.Title().Do("click Play", "wait 0.5", "swipe down", "wait 0.5", "swipe down", "wait 0.5", "swipe down", "wait 0.5", "swipe left", "wait 0.5");
+		Raptor raptor = Raptor.Create(MapGenerator.Instance.SliceAt(game.Row), game.Lane + 1);
+
+		game.Do("press S", "wait 0.2", "release S", "wait 0.5");
+
+		Assert.True(raptor == null);
+		Assert.Contains("hearts: 2", game.Screen);
+	}
+
+	[Fact]
 	public void BitesEndTheRunAndTheDeathMenuAwardsTheScoreAsXpAndSavesTheTopScore()
 	{
 		Game game = Game.Title().DieAtScore(2);
