@@ -116,7 +116,7 @@ static class Prefabs
 			add(id, herd);
 		}
 		GameObject car = Template("Car");
-		Box(car, new Vector3(1.8f, 0.8f, 0.8f), raised, true);
+		Box(car, new Vector3(0.8f, 0.8f, 1.8f), raised, true);
 		car.AddComponent<Rigidbody>().isKinematic = true;
 		car.AddComponent<AudioSource>();
 		car.AddComponent<RegularCar>();

@@ -84,6 +84,22 @@ public class RunTests
 	}
 
 	[Fact]
+	public void ARexBesideThePlayerFacingItBitesItToDeath()
+	{
+		Game game = Game.Title().Do("click Play", "wait 0.5");
+		Rex rex = PrefabFactory.Instance.CreateRex().GetComponent<Rex>();
+		rex.MakeTutorialEnemy(); // stands still where it is put
+		rex.transform.position = game.Player.GroundPosition() + Vector3.right;
+		rex.transform.forward = Vector3.left;
+
+		game.Do("wait 0.1");
+		rex.animation.Play("BiteShort");
+		game.Do("wait 1");
+
+		Assert.True(game.Player.IsDead());
+	}
+
+	[Fact]
 	public void BitesEndTheRunAndTheDeathMenuAwardsTheScoreAsXpAndSavesTheTopScore()
 	{
 		Game game = Game.Title().DieAtScore(2);

@@ -112,9 +112,10 @@ namespace UnityEngine
 			if (cm < 1e-5f || tm < 1e-5f) return MoveTowards(current, target, maxMagnitudeDelta);
 			float angle = Angle(current, target) * Mathf.Deg2Rad;
 			if (angle <= maxRadiansDelta) return target / tm * m;
-			Vector3 axis = Cross(current, target);
-			if (axis.sqrMagnitude < 1e-10f) axis = Mathf.Abs(current.normalized.y) < 0.99f ? Cross(current, up) : Cross(current, right);
-			Vector3 turned = Quaternion.AngleAxis(maxRadiansDelta * Mathf.Rad2Deg, axis) * (current / cm);
+			Vector3 n = current / cm, axis = Cross(current, target);
+			// Opposite directions turn about the engine's choice of axis: upright for a level direction.
+			if (axis.sqrMagnitude < 1e-10f) axis = Mathf.Abs(n.z) > 0.7071f ? new Vector3(0, -n.z, n.y) : new Vector3(-n.y, n.x, 0);
+			Vector3 turned = Quaternion.AngleAxis(maxRadiansDelta * Mathf.Rad2Deg, axis) * n;
 			return turned * m;
 		}
 

@@ -1,6 +1,7 @@
-// Stand-in for the Unity engine's physics: colliders as axis-aligned boxes in world space (position
-// and scale; rotation is ignored), layer-masked queries, trigger and collision messages each frame
-// after Update, and rigidbodies whose forces only give them a velocity. No physics engine is rebuilt.
+// Stand-in for the Unity engine's physics: colliders as axis-aligned boxes in world space (the box
+// around each collider as its object's position, rotation and scale place it), layer-masked
+// queries, trigger and collision messages each frame after Update, and rigidbodies whose forces
+// only give them a velocity. No physics engine is rebuilt.
 using System;
 using System.Collections.Generic;
 
@@ -44,9 +45,18 @@ namespace UnityEngine
 			get
 			{
 				Bounds local = LocalBox();
-				Vector3 s = transform.lossyScale;
-				Vector3 size = Vector3.Scale(local.size, new Vector3(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z)));
-				return new Bounds(transform.position + Vector3.Scale(local.center, s), size);
+				Vector3 e = Vector3.Scale(local.extents, transform.lossyScale);
+				// A sphere's box stays the same as it turns.
+				Quaternion r = this is SphereCollider ? Quaternion.identity : transform.rotation;
+				Bounds world = new Bounds(transform.TransformPoint(local.center), Vector3.zero);
+				for (int i = 0; i < 3; i++)
+				{
+					Vector3 axis = Vector3.zero;
+					axis[i] = e[i];
+					axis = r * axis;
+					world.extents += new Vector3(Mathf.Abs(axis.x), Mathf.Abs(axis.y), Mathf.Abs(axis.z));
+				}
+				return world;
 			}
 		}
 
