@@ -189,7 +189,10 @@ public class Session
 		return s.ToString();
 	}
 
-	/// <summary>Rows ahead of and behind the player, nearest last: @ the player, E an enemy, C a car, = a log, # blocked, ~ deadly.</summary>
+	/// <summary>
+	/// Rows ahead of and behind the player, nearest last: @ the player, E an enemy, C a car, H a
+	/// herder, = a log, p a harmful plant, # blocked, ~ deadly.
+	/// </summary>
 	static void Map(System.Text.StringBuilder s, MainPlayer player)
 	{
 		Vector3 at = player.GroundPosition();
@@ -197,6 +200,8 @@ public class Session
 		s.AppendFormat("player: lane {0}, row {1}, score {2}, top {3}{4}", lane, row, GameData.GetScore(), GameData.GetTopScore(), player.IsDead() ? ", dead" : "");
 		s.AppendLine();
 		List<Car> cars = Shown<Car>().ToList();
+		List<Herder> herders = Shown<Herder>().ToList();
+		List<PlayerHarmingVolume> plants = Shown<PlayerHarmingVolume>().Where(v => v.GetComponentInParent<Enemy>() == null).ToList();
 		for (int z = row + 5; z >= row - 2; z--)
 		{
 			Slice slice = MapGenerator.Instance.SliceAt(z);
@@ -205,14 +210,23 @@ public class Session
 			for (int x = 0; x < 10; x++)
 			{
 				char c = slice.DeathAt(x) ? '~' : slice.WalkableAt(x) ? '.' : '#';
+				if (plants.Any(p => At(p, x, z, 0.5f))) c = 'p';
 				if (slice.FloaterAt(x) != null) c = '=';
 				if (slice.EnemyAt(x) != null) c = 'E';
-				if (cars.Any(car => Mathf.RoundToInt(car.transform.position.z) == z && Mathf.Abs(car.transform.position.x - x) < 1)) c = 'C';
+				if (cars.Any(car => At(car, x, z, 1))) c = 'C';
+				if (herders.Any(h => At(h, x, z, 0.5f))) c = 'H';
 				if (z == row && x == lane) c = '@';
 				cells[x] = c;
 			}
 			s.AppendFormat("{0,4} {1,-10} |{2}|", z, slice.GetType().Name, new string(cells));
 			s.AppendLine();
 		}
+	}
+
+	/// <summary>Whether the thing stands on the row (a herder between two rows stands on both) and within reach of the lane.</summary>
+	static bool At(Component thing, int x, int z, float reach)
+	{
+		Vector3 p = thing.transform.position;
+		return Mathf.Abs(p.z - z) <= 0.5f && Mathf.Abs(p.x - x) < reach;
 	}
 }
