@@ -71,6 +71,35 @@ public class RunTests
 	}
 
 	[Fact]
+	public void BreakingABarrelBlowsUpTheRaptorAndHurtsThePlayerBesideIt()
+	{
+		// Down to lane 4, row -2, above a barrel; the raptor stands beside the player, at the barrel's corner.
+		Game game = Game.Title().Do("click Play", "wait 0.5", "swipe down", "wait 0.5", "swipe down", "wait 0.5", "swipe down", "wait 0.5", "swipe left", "wait 0.5");
+		Raptor raptor = Raptor.Create(MapGenerator.Instance.SliceAt(game.Row), game.Lane + 1);
+
+		game.Do("press S", "wait 0.2", "release S", "wait 0.5");
+
+		Assert.True(raptor == null);
+		Assert.Contains("hearts: 2", game.Screen);
+	}
+
+	[Fact]
+	public void ARexBesideThePlayerFacingItBitesItToDeath()
+	{
+		Game game = Game.Title().Do("click Play", "wait 0.5");
+		Rex rex = PrefabFactory.Instance.CreateRex().GetComponent<Rex>();
+		rex.MakeTutorialEnemy(); // stands still where it is put
+		rex.transform.position = game.Player.GroundPosition() + Vector3.right;
+		rex.transform.forward = Vector3.left;
+
+		game.Do("wait 0.1");
+		rex.animation.Play("BiteShort");
+		game.Do("wait 1");
+
+		Assert.True(game.Player.IsDead());
+	}
+
+	[Fact]
 	public void BitesEndTheRunAndTheDeathMenuAwardsTheScoreAsXpAndSavesTheTopScore()
 	{
 		Game game = Game.Title().DieAtScore(2);
