@@ -7,8 +7,8 @@ using Object = UnityEngine.Object;
 /// The prefabs, as blank placeholders carrying the game's components: kept under an inactive holder
 /// of the PrefabFactory (which keeps itself across loads), the slices by the ids the map asks
 /// for, obstacles, logs, cars, herders, enemies and their projectiles, and one hero per
-/// character registered under Prefabs/Heroes/&lt;name&gt;. Everything on a lane is smaller than a lane,
-/// so that only what shares a cell touches.
+/// character registered under Prefabs/Heroes/&lt;name&gt; with its start power-up. Everything on a
+/// lane is smaller than a lane, so that only what shares a cell touches.
 /// </summary>
 static class Prefabs
 {
@@ -176,7 +176,7 @@ static class Prefabs
 		jaws.AddComponent<PlayerHarmingVolume>().damage = 4;
 		factory.rexPrefab = rex.gameObject;
 
-		Heroes();
+		Heroes(factory.pickupPrefabs);
 		Build.Placeholders(factoryObject);
 	}
 
@@ -235,8 +235,9 @@ static class Prefabs
 
 	static readonly string[] heroNames = { "Grant", "Ellie", "Chaotician", "Hammond", "Sam", "Lawyer", "Nedry", "Pratt", "Merc", "Muldoon", "Geneticist" };
 
-	/// <summary>One hero per character: a melee, beam or projectile attacker.</summary>
-	static void Heroes()
+	/// <summary>One hero per character: a melee, beam or projectile attacker, starting with a power-up
+	/// of the pickups (Grant the shield, the others the magnet or the speed-up).</summary>
+	static void Heroes(Object[] pickups)
 	{
 		GameObject slash = Template("Slash");
 		slash.AddComponent<DestroyAfter>().time = 0.3f;
@@ -288,6 +289,7 @@ static class Prefabs
 			hero.primaryAttackDamage = 2;
 			hero.primaryAttackPeriod = 0.3f;
 			hero.primaryAttackImpactStrength = ImpactStrength.Medium;
+			hero.startPickups = new[] { pickups[i == 0 ? 2 : i % 2 == 1 ? 1 : 3] };
 			Resources.Register("Prefabs/Heroes/" + heroNames[i], go);
 		}
 	}
