@@ -168,7 +168,7 @@ public class Session
 
 	/// <summary>
 	/// What the screen shows: the state and active menu, the panels, the buttons that can be
-	/// clicked, every text, the hearts, and the map around the player.
+	/// clicked, every text, the hearts, the power-up meters, and the map around the player.
 	/// </summary>
 	public string Screen()
 	{
@@ -184,6 +184,8 @@ public class Session
 		HeartScript hearts = Shown<HeartScript>().FirstOrDefault();
 		if (hearts != null)
 			s.AppendLine("hearts: " + new[] { hearts.heart1, hearts.heart2, hearts.heart3, hearts.heart4 }.Count(h => h.activeSelf));
+		string meters = string.Join(", ", Shown<PowerupGUIItem>().Select(m => m.name + " " + m.meterFill.fillAmount.ToString("F2")));
+		if (meters != "") s.AppendLine("power-ups: " + meters);
 		MainPlayer player = Application.loadedLevelName == PlayScene.Name ? MainPlayer.Instance : null;
 		if (player != null) Map(s, player);
 		return s.ToString();

@@ -71,6 +71,20 @@ public class RunTests
 	}
 
 	[Fact]
+	public void GrantStartsWithAShieldMeterAndTheShieldSurvivesACarHit()
+	{
+		Game game = Game.Title().Do("click Play", "wait 0.5");
+		Assert.Contains("power-ups: Shield 0.95", game.Screen);
+
+		// A road laid on the player's row drives its car through the player.
+		Road.CreateMudRoad(game.Row, null);
+		game.Do("wait 5");
+
+		Assert.False(game.Player.IsDead());
+		Assert.DoesNotContain("power-ups", game.Screen);
+	}
+
+	[Fact]
 	public void BitesEndTheRunAndTheDeathMenuAwardsTheScoreAsXpAndSavesTheTopScore()
 	{
 		Game game = Game.Title().DieAtScore(2);
