@@ -1,13 +1,14 @@
 // Stand-in for the InControl gamepad plugin (InputManager, InputDevice, InputControl,
 // TwoAxisInputControl). The gamepad is a device and is not rebuilt: ActiveDevice is not attached
-// until the host attaches it, and its controls report what the host sets for each frame.
+// until the host attaches it, and its controls report what the host sets for each frame; AnyButton
+// is pressed when the host presses it or any other button.
 using UnityEngine;
 
 namespace InControl
 {
 	public class InputControl
 	{
-		bool next;
+		internal bool next;
 
 		public bool IsPressed { get; private set; }
 		public bool WasPressed { get; private set; }
@@ -55,7 +56,7 @@ namespace InControl
 			InputControl[] buttons = { Action1, Action2, Action3, Action4, RightTrigger, RightBumper };
 			bool any = false;
 			foreach (InputControl b in buttons) { b.Commit(); any |= b.IsPressed; }
-			AnyButton.Commit(any);
+			AnyButton.Commit(any || AnyButton.next);
 			LeftStick.Commit();
 			RightStick.Commit();
 			DPad.Commit();
