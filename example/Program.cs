@@ -168,7 +168,7 @@ public class Session
 
 	/// <summary>
 	/// What the screen shows: the state and active menu, the panels, the buttons that can be
-	/// clicked, every text, the hearts, and the map around the player.
+	/// clicked, the item the pad highlights, every text, the hearts, and the map around the player.
 	/// </summary>
 	public string Screen()
 	{
@@ -179,6 +179,8 @@ public class Session
 		s.AppendLine("panels: " + string.Join(", ", Host.Objects.Where(go => go.activeInHierarchy && go.transform.parent != null
 			&& (go.transform.parent.name == "Canvas" || go.transform.parent.name == "PlayUI")).Select(go => go.name)));
 		s.AppendLine("buttons: " + string.Join(", ", Shown<Button>().Select(b => b.name).Distinct()));
+		string lit = string.Join(", ", Shown<MenuSelectionItem>().Where(i => i.highlightObject.activeSelf).Select(i => i.name));
+		if (lit != "") s.AppendLine("highlight: " + lit);
 		foreach (Text t in Shown<Text>().Where(t => t.enabled && t.text != ""))
 			s.AppendLine("  " + t.name + ": " + t.text.Replace(Environment.NewLine, " / "));
 		HeartScript hearts = Shown<HeartScript>().FirstOrDefault();

@@ -45,6 +45,16 @@ static class TitleScene
 		gc.settingsMenu = SettingsMenu(canvas, gc, unibill);
 		gc.controlsMenu = ControlsMenu(canvas, gc);
 		Hud(canvas, gc);
+		PadMenu(gc.startMenu, "Play", null);
+		PadMenu(gc.characterMenu, "List", "Back");
+		PadMenu(gc.weaponMenu, "List", "Back");
+		PadMenu(gc.lootBoxMenu, "Crate", null);
+		PadMenu(gc.coinsMenu, "List", "Back");
+		PadMenu(gc.deathMenu, "PlayAgain", null);
+		PadMenu(gc.settingsMenu, "SoundOn", "Back");
+		PadMenu(gc.controlsMenu, "Bigger", "Back");
+		Swap(gc.settingsMenu.soundOnButton, gc.settingsMenu.soundOffButton);
+		Swap(gc.settingsMenu.graphicsHighButton, gc.settingsMenu.graphicsLowButton);
 
 		MenuCharacter[] c = gc.characterMenu.GetComponentsInChildren<MenuCharacter>(true);
 		unibill.elle = c[1]; unibill.chaos = c[2]; unibill.rich = c[3]; unibill.sam = c[4]; unibill.lawyer = c[5];
@@ -96,7 +106,8 @@ static class TitleScene
 
 	/// <summary>
 	/// A scrolling 3D row of items, far above the level: each item looks along +z, and the one
-	/// scrolled to the centre sees the selector and is picked (MenuItemPicker).
+	/// scrolled to the centre sees the selector and is picked (MenuItemPicker). A push of the pad's
+	/// stick scrolls the list by one item.
 	/// </summary>
 	static ScrollBox3D Row(Transform menu, int count, out GameObject[] items)
 	{
@@ -104,6 +115,7 @@ static class TitleScene
 		ScrollRect scroll = list.AddComponent<ScrollRect>();
 		scroll.content = Build.Ui("Content", list.transform).GetComponent<RectTransform>();
 		scroll.content.sizeDelta = new Vector2(200 * count, 200);
+		list.AddComponent<ScrollableMenuSelectionItem>().scrollScale = 200f * count / (count - 1);
 		Transform spot = Build.Object("SelectSpot", menu).transform;
 		spot.localPosition = new Vector3(0, 1000, 0);
 		BoxCollider selector = Build.Add<BoxCollider>("Selector", menu);
@@ -332,7 +344,11 @@ static class TitleScene
 		menu.graphicsHighButton = Build.Button("HighQuality", t, () => menu.SetQualityMode(true));
 		menu.graphicsLowButton = Build.Button("LowQuality", t, () => menu.SetQualityMode(false));
 		menu.signOutButton = Build.Button("SignOut", t, menu.SignOut);
-		Build.Button("Controls", t, gc.OpenControlsMenu).AddComponent<ControlButton>().gameController = gc;
+		ControlButton controls = null;
+		controls = Build.Button("Controls", t, () => controls.OnClick()).AddComponent<ControlButton>();
+		controls.gameController = gc;
+		controls.obj = Build.Ui("ButtonMap", canvas);
+		controls.obj.AddComponent<GamePadButtonsThing>();
 		Build.Button("Support", t, Build.Add<SendEmailToSupport>("SupportMail", t).SendEmail);
 		Build.Button("RestorePurchases", t, unibill.RestoreTransactions);
 		Build.Button("Back", t, () => gc.OpenPlayMenu(false));
@@ -352,6 +368,34 @@ static class TitleScene
 		Build.Button("Smaller", go.transform, editor.OnSmaller);
 		Build.Button("Back", go.transform, gc.OpenSettingsMenu);
 		return menu;
+	}
+
+	/// <summary>
+	/// The menu's gamepad support: a highlightable item on each button and on the list, set one
+	/// under another in the order of the menu's tree, so that the stick and D-pad move through them.
+	/// </summary>
+	static void PadMenu(Component menu, string first, string back)
+	{
+		MenuControllerSupport pad = menu.gameObject.AddComponent<MenuControllerSupport>();
+		int row = 0;
+		foreach (Transform t in menu.GetComponentsInChildren<Transform>(true))
+		{
+			MenuSelectionItem item = t.GetComponent<MenuSelectionItem>();
+			if (item == null && t.GetComponent<Button>() != null) item = t.gameObject.AddComponent<MenuSelectionItem>();
+			if (item == null) continue;
+			t.position = new Vector3(0, -100 * row++, 0);
+			item.highlightObject = Build.Ui("Highlight", t);
+			item.highlightObject.SetActive(false);
+			if (t.name == first) pad.firstMenuItem = item;
+			if (t.name == back) pad.backButton = item;
+		}
+	}
+
+	/// <summary>Two buttons that stand in for each other when pressed: the highlight goes to the other.</summary>
+	static void Swap(GameObject a, GameObject b)
+	{
+		a.GetComponent<MenuSelectionItem>().counterpart = b.GetComponent<MenuSelectionItem>();
+		b.GetComponent<MenuSelectionItem>().counterpart = a.GetComponent<MenuSelectionItem>();
 	}
 
 	static void Hud(Transform canvas, GameController gc)

@@ -119,4 +119,17 @@ public class MenuTests
 
 		Assert.Equal(MenuType.START, GameController.curMenuType);
 	}
+
+	[Fact]
+	public void APadWalksFromTheDeathMenuThroughTheCharacterMenuAndBack()
+	{
+		Game game = Game.Title().DieAtScore(1).Do("pad DPad down", "pad DPad down");
+		Assert.Contains("highlight: Characters", game.Screen);
+
+		game.Do("pad Action1", "pad RightStick right");
+		Assert.Equal("Ellie", game.Text("Name"));
+
+		game.Do("pad Action2");
+		Assert.Equal(MenuType.START, GameController.curMenuType);
+	}
 }
