@@ -128,4 +128,14 @@ public class AfterRunTests
 
 		Assert.Equal(2, UM_GameServiceManager.bestScores["top_hop_score"]);
 	}
+
+	[Fact]
+	public void AfterARestartSignedInTheLeaderboardShowsTheSavedTopScore()
+	{
+		Game.TitleWithSave("hasLoggedIn", 1).DieAtScore(2).Quit();
+
+		Game game = Game.Title(clean: false).DieAtScore(1).Do("click Leaderboard");
+
+		Assert.Contains("your best 2", game.Log);
+	}
 }

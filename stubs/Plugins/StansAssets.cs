@@ -1,9 +1,11 @@
 // Stand-in for Stan's Assets mobile plugins: the game-service sign-in, leaderboards and
 // achievements (UM_GameServiceManager, GooglePlayManager and their templates), the ad manager,
 // sharing, immersive mode and the Windows Phone helpers. Sign-in, ad and store services are not
-// rebuilt: a local player signs in at once, scores and achievements are kept in memory, and what
-// would be shown is written to the log. Leaderboards come from Resources/UltimateMobileSettings.json.
+// rebuilt: a local player signs in on the next frame, scores and achievements are kept in memory,
+// and what would be shown is written to the log. Leaderboards come from
+// Resources/UltimateMobileSettings.json.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Text.Json;
 using UnityEngine;
@@ -95,9 +97,12 @@ public class UM_GameServiceManager : SA_Singleton<UM_GameServiceManager>
 
 	public UM_ConnectionState ConnectionSate { get { return signedIn ? UM_ConnectionState.CONNECTED : UM_ConnectionState.DISCONNECTED; } }
 
-	/// <summary>Signs the local player in at once.</summary>
-	public void Connect()
+	/// <summary>Signs the local player in; the service answers on the next frame, not inside the call.</summary>
+	public void Connect() { StartCoroutine(SignIn()); }
+
+	IEnumerator SignIn()
 	{
+		yield return null;
 		signedIn = true;
 		Debug.Log("Game services: signed in");
 		if (OnPlayerConnected != null) OnPlayerConnected();
