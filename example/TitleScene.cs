@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -81,7 +82,20 @@ static class TitleScene
 		CoinCounter(t);
 		Build.Text("Level", t).gameObject.AddComponent<PlayerXPLevelText>();
 		Build.Text("Unlocked", t).gameObject.AddComponent<UnlockedCharactersCounter>();
+		Promo(t);
 		return menu;
+	}
+
+	/// <summary>The cross-promotion button; its icon and link are the files in stubs/Promo.</summary>
+	static void Promo(Transform menu)
+	{
+		PromoButton promo = null;
+		GameObject go = Build.Button("Promo", menu, () => promo.OnClick());
+		promo = go.AddComponent<PromoButton>();
+		promo.objectToTexture = Build.Add<Renderer>("Icon", go.transform).gameObject;
+		string folder = Path.GetFullPath(Path.Combine(Resources.folder, "..", "stubs", "Promo"));
+		promo.textureQueryUrl = new Uri(Path.Combine(folder, "icon.png")).AbsoluteUri;
+		promo.destinationQueryUrl_and = promo.destinationQueryUrl_ios = promo.destinationQueryUrl_amz = new Uri(Path.Combine(folder, "link.txt")).AbsoluteUri;
 	}
 
 	static CoinText CoinCounter(Transform parent)

@@ -49,6 +49,16 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void TheSecondSessionsPromoButtonOpensTheLinkOnce()
+	{
+		Game game = Game.TitleWithSave("numSessions", 1).Do("click Promo");
+
+		Assert.Contains("Analytics: PressedCrossPromoButton", game.Log);
+		Assert.Contains("OpenURL: https://crosspromo.example/hop", game.Log);
+		Assert.Equal(1, GameData.promoPressed);
+	}
+
+	[Fact]
 	public void BuyingCoinsOrAPremiumCharacterEndsUnpaid()
 	{
 		Game game = Game.Title().Do("click Coins", "click BuyCoins");

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's services: Debug (standard output), Application, Screen,
-// SystemInfo, Input (set by the host each frame), Resources, GUI and WWW (no network).
+// SystemInfo, Input (set by the host each frame), Resources, GUI and WWW (local files only).
 using System;
+using System.Buffers.Binary;
 using System.Collections.Generic;
 using System.IO;
 
@@ -111,18 +112,38 @@ namespace UnityEngine
 		public static bool Button(Rect position, string text) { return false; }
 	}
 
-	/// <summary>A download that never reaches the network: it is done at once, with an error.</summary>
+	/// <summary>
+	/// A download, done at once: a file:// URL is read from disk; any other URL fails, as there is no
+	/// network.
+	/// </summary>
 	public sealed class WWW
 	{
 		public readonly string url;
-		public readonly string error = "no network";
+		public readonly string error;
+		readonly byte[] bytes = new byte[0];
 
-		public WWW(string url) { this.url = url; }
+		public WWW(string url)
+		{
+			this.url = url;
+			string path = url.StartsWith("file://") ? new Uri(url).LocalPath : null;
+			if (path == null) error = "no network";
+			else if (!File.Exists(path)) error = "Couldn't open file " + path;
+			else bytes = File.ReadAllBytes(path);
+		}
 
 		public static string EscapeURL(string s) { return Uri.EscapeDataString(s).Replace("%20", "+"); }
 
 		public bool isDone { get { return true; } }
-		public string text { get { return ""; } }
-		public Texture2D texture { get { return null; } }
+		public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
+
+		/// <summary>A texture of a PNG's size (the width and height in its header); null for other data.</summary>
+		public Texture2D texture
+		{
+			get
+			{
+				if (bytes.Length < 24 || System.Text.Encoding.ASCII.GetString(bytes, 1, 3) != "PNG") return null;
+				return new Texture2D(BinaryPrimitives.ReadInt32BigEndian(bytes.AsSpan(16)), BinaryPrimitives.ReadInt32BigEndian(bytes.AsSpan(20)));
+			}
+		}
 	}
 }
