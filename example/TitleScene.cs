@@ -105,6 +105,11 @@ static class TitleScene
 		CoinText coins = go.AddComponent<CoinText>();
 		coins.getCoinTime = 1;
 		coins.soundFrequency = 0.1f;
+		Text plus = Build.Text("PlusCoins", parent);
+		Build.Clip(plus.gameObject.AddComponent<Animation>(), "PlusCoinsIn", 1, 1f, "Disable");
+		coins.plusCoins = plus.gameObject.AddComponent<PlusCoins>();
+		coins.plusCoins.coinsText = plus;
+		plus.gameObject.SetActive(false);
 		return coins;
 	}
 

@@ -35,12 +35,15 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void TheLootBoxGivesCoinsAndASecondTapClosesIt()
+	public void TheLootBoxGivesCoinsShownAsPlusCoinsAndASecondTapClosesIt()
 	{
 		Game game = Game.TitleWithSave("numCoins", 150).Do("click Weapons", "scroll 1", "click BuyLootBox", "wait 1");
 		Assert.Equal(MenuType.LOOTBOX, GameController.curMenuType);
 
-		game.Do("click Crate", "wait 1.5");
+		game.Do("click Crate", "wait 1");
+		Assert.Equal("+100", game.Text("PlusCoins"));
+		game.Do("wait 1");
+		Assert.Null(game.Text("PlusCoins"));
 		Assert.Equal(150 - 100 + 100, GameData.GetNumCoins());
 		Assert.Equal("100 Coins", game.Text("ItemName"));
 
