@@ -44,12 +44,15 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void TheLootBoxGivesCoinsAndASecondTapClosesIt()
+	public void TheLootBoxGivesCoinsShownAsPlusCoinsAndASecondTapClosesIt()
 	{
 		Game game = Game.TitleWithSave("numCoins", 150).Do("click Weapons", "scroll 1", "click BuyLootBox", "wait 1");
 		Assert.Equal(MenuType.LOOTBOX, GameController.curMenuType);
 
-		game.Do("click Crate", "wait 1.5");
+		game.Do("click Crate", "wait 1");
+		Assert.Equal("+100", game.Text("PlusCoins"));
+		game.Do("wait 1");
+		Assert.Null(game.Text("PlusCoins"));
 		Assert.Equal(150 - 100 + 100, GameData.GetNumCoins());
 		Assert.Equal("100 Coins", game.Text("ItemName"));
 
@@ -80,6 +83,16 @@ public class MenuTests
 		Unibiller.CompletePurchaseForTest(System.Array.Find(Unibiller.AllPurchasableItems, item => item.Id == "coins.1000"));
 
 		Assert.Equal(1000, GameData.GetNumCoins());
+	}
+
+	[Fact]
+	public void TheSecondSessionsPromoButtonOpensTheLinkOnce()
+	{
+		Game game = Game.TitleWithSave("numSessions", 1).Do("click Promo");
+
+		Assert.Contains("Analytics: PressedCrossPromoButton", game.Log);
+		Assert.Contains("OpenURL: https://crosspromo.example/hop", game.Log);
+		Assert.Equal(1, GameData.promoPressed);
 	}
 
 	[Fact]
