@@ -242,7 +242,8 @@ static class Prefabs
 		return e;
 	}
 
-	static readonly string[] heroNames = { "Grant", "Ellie", "Chaotician", "Hammond", "Sam", "Lawyer", "Nedry", "Pratt", "Merc", "Muldoon", "Geneticist" };
+	/// <summary>The characters' names, in CharacterType order: their heroes' prefab names and the menus' names.</summary>
+	public static readonly string[] heroNames = { "Grant", "Ellie", "Chaotician", "Hammond", "Sam", "Lawyer", "Nedry", "Pratt", "Merc", "Muldoon", "Geneticist" };
 
 	/// <summary>One hero per character: a melee, beam or projectile attacker, starting with a power-up
 	/// of the pickups (Grant the shield, the others the magnet or the speed-up).</summary>

@@ -15,8 +15,6 @@ static class TitleScene
 {
 	public const string Name = "Title";
 
-	static readonly string[] characterNames = { "Grant", "Ellie", "Chaotician", "Hammond", "Sam", "Lawyer", "Nedry", "Pratt", "Merc", "Muldoon", "Geneticist" };
-
 	public static void Create()
 	{
 		GameObject root = new GameObject("Game");
@@ -182,7 +180,7 @@ static class TitleScene
 		{
 			MenuCharacter c = characters[i] = items[i].AddComponent<MenuCharacter>();
 			c.characterType = (CharacterType)i;
-			c.name = characterNames[i];
+			c.name = Prefabs.heroNames[i];
 			c.unibill = unibill;
 			c.unibillIndx = Math.Max(0, i - 1);
 			c.isPremium = c.characterType == CharacterType.GENETICIST;
@@ -274,7 +272,7 @@ static class TitleScene
 		}
 		for (CharacterType c = CharacterType.ELLE; c <= CharacterType.ROB; c++)
 		{
-			TrophyItem character = Trophy(crate.transform, characterNames[(int)c] + " Trophy", characterNames[(int)c]);
+			TrophyItem character = Trophy(crate.transform, Prefabs.heroNames[(int)c] + " Trophy", Prefabs.heroNames[(int)c]);
 			character.isCharacter = true;
 			character.characterType = c;
 			items.Add(character);

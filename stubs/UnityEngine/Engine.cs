@@ -416,7 +416,6 @@ namespace UnityEngine
 			finally { building--; }
 			copy.transform.localPosition = position ?? source.transform.position;
 			copy.transform.localRotation = rotation ?? source.transform.rotation;
-			copy.transform.localScale = source.transform.localScale;
 			if (building == 0) RefreshTree(copy);
 			return map[original];
 		}
