@@ -190,7 +190,8 @@ public class Session
 		string meters = string.Join(", ", Shown<PowerupGUIItem>().Select(m => m.name + " " + m.meterFill.fillAmount.ToString("F2")));
 		if (meters != "") s.AppendLine("power-ups: " + meters);
 		MainPlayer player = Application.loadedLevelName == PlayScene.Name ? MainPlayer.Instance : null;
-		if (player != null) Map(s, player);
+		// The map rows once the player's Start has built the map.
+		if (player != null && Object.FindObjectOfType<Slice>() != null) Map(s, player);
 		return s.ToString();
 	}
 

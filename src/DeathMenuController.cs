@@ -75,7 +75,7 @@ public class DeathMenuController : MonoBehaviour {
 
 	int adOfferedInARow;
 	
-	private bool didHopScoreXP;
+	internal bool didHopScoreXP;
 	
 	enum SignInAction
 	{
@@ -136,8 +136,8 @@ public class DeathMenuController : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Only the first DEATH arrival since the menu was shown runs the ad, XP and offer logic (the
-	/// back key reopens it as DEATH); arriving from LOOTBOX just resets the share panel.
+	/// Only the first DEATH arrival after a death runs the ad, XP and offer logic (the back key
+	/// reopens it as DEATH); arriving from LOOTBOX just resets the share panel.
 	/// </summary>
 	public void Open(MenuType lastMenuType)
 	{
@@ -480,7 +480,6 @@ public class DeathMenuController : MonoBehaviour {
 	/// </summary>
 	void OnEnable()
 	{
-		didHopScoreXP = false;
 		if (isShowingTImer)
 		{
 			if (rewardTimer.GetTimeLeftString() == "END")

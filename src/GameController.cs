@@ -154,6 +154,7 @@ public class GameController : MonoBehaviour {
     // OpenPlayMenu reads this and plays the intro even when withIntro is false, then clears it.
     wasDeath = true;            // Flag a death for the ads
     curMenuType = MenuType.DEATH;   // Arrive at the death menu as a death, not from the menu the run started in
+    deathMenu.didHopScoreXP = false;  // A new death: the death menu grants this run once
     
     // Analytics
     string analyticsString = "death";

@@ -71,6 +71,17 @@ public class RunTests
 	}
 
 	[Fact]
+	public void AStrikeTurnsThePlayerDiagonallyWithoutTouchingTheRaptorInThatCell()
+	{
+		Game game = Game.Title().Do("click Play", "wait 0.5");
+		Raptor.Create(MapGenerator.Instance.SliceAt(game.Row + 1), game.Lane + 1);
+
+		game.Do("press NE", "wait 0.034");
+
+		Assert.Contains("power-ups: Shield 0.9", game.Screen);
+	}
+
+	[Fact]
 	public void BreakingABarrelBlowsUpTheRaptorAndHurtsThePlayerBesideIt()
 	{
 		// Down to lane 4, row -2, above a barrel; the raptor stands beside the player, at the barrel's corner.
@@ -128,7 +139,7 @@ public class RunTests
 	[Fact]
 	public void TheBackKeyOnTheDeathMenuDoesNotGrantTheRunAgain()
 	{
-		Game.Title().DieAtScore(2).Do("key Escape", "wait 2", "key Escape", "wait 2").Quit();
+		Game.Title().DieAtScore(2).Do("key Escape", "wait 2", "click Characters", "key Escape", "key Escape", "wait 2").Quit();
 
 		PlayerPrefs.Reload();
 		Assert.Equal(2, PlayerPrefs.GetInt("xpLevel"));

@@ -46,8 +46,8 @@ namespace UnityEngine
 			{
 				Bounds local = LocalBox();
 				Vector3 e = Vector3.Scale(local.extents, transform.lossyScale);
-				// A sphere's box stays the same as it turns.
-				Quaternion r = this is SphereCollider ? Quaternion.identity : transform.rotation;
+				// A sphere's or an upright capsule's box stays the same as it turns.
+				Quaternion r = this is SphereCollider || this is CapsuleCollider ? Quaternion.identity : transform.rotation;
 				Bounds world = new Bounds(transform.TransformPoint(local.center), Vector3.zero);
 				for (int i = 0; i < 3; i++)
 				{
