@@ -33,13 +33,13 @@ public class AmbientSoundManager : MonoBehaviour
 			nextSource = asm.graveyardSource;
 			break;
 		case SoundscapeType.Prison:
-			nextSource = asm.woodsSource;
-			break;
-		case SoundscapeType.Town:
 			nextSource = asm.prisonSource;
 			break;
-		case SoundscapeType.Woods:
+		case SoundscapeType.Town:
 			nextSource = asm.townSource;
+			break;
+		case SoundscapeType.Woods:
+			nextSource = asm.woodsSource;
 			break;
 		default:
 			return;
@@ -54,6 +54,10 @@ public class AmbientSoundManager : MonoBehaviour
 		}
 		else if(nextSource != asm.currentSource)
 		{
+			if(asm.nextSource != null)
+			{
+				asm.nextSource.Pause();
+			}
 			asm.nextSource = nextSource;
 			asm.nextSource.volume = 0.0f;
 			asm.nextSource.Play();

@@ -18,6 +18,7 @@ public class AnimatedFloater : Floater
 		upSpeed = 0;
 		
 		SetFloatHeights(0);
+		prevPos = transform.position;
 	}
 	
 	public override float SurfaceHeight()

@@ -95,7 +95,7 @@ public class BeamHero : Hero
 						// only at None.
 						if (primaryAttackPiercing == Piercing.None || primaryAttackPiercing == Piercing.Flesh)
 						{
-							end = muzzle+dir*closestHit.distance;
+							end = muzzle+dir*(closestHit.distance-radius);
 							
 							pierceEnded = true;
 						}
@@ -116,7 +116,7 @@ public class BeamHero : Hero
 						}
 						if (primaryAttackPiercing == Piercing.None)
 						{
-							end = muzzle+dir*closestHit.distance;
+							end = muzzle+dir*(closestHit.distance-radius);
 							pierceEnded = true;
 						}
 					}
@@ -131,7 +131,7 @@ public class BeamHero : Hero
 							if (!obstacle.CanPierce(primaryAttackPiercing))
 							{
 								end = closestHit.point;
-								end = muzzle+dir*closestHit.distance;
+								end = muzzle+dir*(closestHit.distance-radius);
 								pierceEnded = true;
 							}
 						}

@@ -78,9 +78,9 @@ public class CampWallLaser : Obstacle
 			{
 				GameObject pdc = Instantiate(playerDamagingCollider) as GameObject;
 				PlayerDamagingCollider damagingCollider = pdc.GetComponent<PlayerDamagingCollider>();
-				// The damage box is centred midway between this post's own emitters and is diff
+				// The damage box is centred on the beams, between the four emitters, and is diff
 				// wide.
-				damagingCollider.Init((bottomEmitter.position + topEmitter.position) / 2, new Vector3(diff, 1, 0.4f), 0.4f);
+				damagingCollider.Init((bottomEmitter.position + topEmitter.position + slave.bottomEmitter.position + slave.topEmitter.position) / 4, new Vector3(diff, 1, 0.4f), 0.4f);
 			}
 			
 			

@@ -309,8 +309,8 @@ public class Character : MonoBehaviour
 	{
 		shieldOscParam += t*shieldOscSpeed;
 		
-		if (shieldOscParam > 360)
-			shieldOscParam -= 360;
+		if (shieldOscParam > 2 * Mathf.PI)
+			shieldOscParam -= 2 * Mathf.PI;
 
 		foreach (TrailRenderer trail in shieldTrails)
 		{

@@ -104,10 +104,10 @@ public class Enemy : MonoBehaviour {
 
     // Returns true if dying
     public virtual bool Damage(int damage, Vector3 position, Vector3 force, DestructionEffect effect, bool isWeapon = false) {
-        // Already dead: report dying again without reapplying effects, so a second hit in the same
-        // frame cannot trigger a second death.
+        // Already dead: report no new death and reapply no effects, so a second hit in the same
+        // frame cannot trigger or count a second death.
         if (health <= 0) {
-            return true;
+            return false;
         }
         health -= damage;
         if (health <= 0) {

@@ -8,6 +8,7 @@ public class GamePadButtonsScreen : MonoBehaviour {
 		// Once the hint has been seen, this screen removes itself without showing anything.
 		if(PlayerPrefs.HasKey ("seenButtonControls")){
 			Destroy(gameObject);
+			return;
 		}
 
 		// The first gamepad input of any kind swaps this screen for the button hint object.

@@ -256,16 +256,16 @@ public class GameServiceManager : MonoBehaviour
 
         ClearScores();
 
+        // The listener is removed before the connection check, so an early exit does not leave it
+        // attached.
+        SA_Singleton<GooglePlayManager>.instance.removeEventListener("score_request_received", refreshScores);
+
         if (!IsConnected() || UMLeaderboard == null)
         {
             refreshingScores = false;
             Debug.Log("GSM: refreshScores: UNLOCK");
             return;
         }
-
-        // The listener is removed only after the connection check passes, so an early exit leaves
-        // it attached.
-        SA_Singleton<GooglePlayManager>.instance.removeEventListener("score_request_received", refreshScores);
 
         Debug.Log("GSM: refreshScores: GetLeaderBoard");
 

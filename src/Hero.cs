@@ -442,11 +442,10 @@ public class Hero : MonoBehaviour
 
         if (hovering)
         {
-            hoverParam += Time.deltaTime;
-            // hoverParam wraps at 2π. If hoverSpeed is not an integer, the sine jumps at each
-            // wrap.
+            hoverParam += Time.deltaTime * hoverSpeed;
+            // hoverParam wraps at 2π, so the sine runs on smoothly.
             hoverParam %= 2f * Mathf.PI;
-            transform.localPosition = basePos + Vector3.up * hoverMagnitude * Mathf.Sin(hoverParam * hoverSpeed);
+            transform.localPosition = basePos + Vector3.up * hoverMagnitude * Mathf.Sin(hoverParam);
         }
         // The cooldown timer counts up to primaryAttackPeriod and stops there, so the first shot
         // after a long pause fires immediately.

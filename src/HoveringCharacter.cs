@@ -29,9 +29,9 @@ public class HoveringCharacter : Character
 
         if (hovering)
         {
-            hoverParam += Time.deltaTime;
+            hoverParam += Time.deltaTime * hoverSpeed;
             hoverParam %= 2f * Mathf.PI;
-            transform.localPosition = basePos + Vector3.up * hoverMagnitude * Mathf.Sin(hoverParam * hoverSpeed);
+            transform.localPosition = basePos + Vector3.up * hoverMagnitude * Mathf.Sin(hoverParam);
         }
     }
     public override void Die(DeathState deathType)

@@ -46,7 +46,7 @@ public class InstantWeapon : Weapon
                 List<Enemy> enemiesHitThisShot = new List<Enemy>();
                 Vector3 shotDirection;
                 if (concurrentShots == 1)
-                    shotDirection = Quaternion.AngleAxis((Random.Range(0f, 1f) + .5f) * spreadAngle - spreadAngle * .5f, Vector3.up) * direction;
+                    shotDirection = Quaternion.AngleAxis(Random.Range(0f, 1f) * spreadAngle - spreadAngle * .5f, Vector3.up) * direction;
                 else
                     shotDirection = Quaternion.AngleAxis((i + .5f) / concurrentShots * spreadAngle - spreadAngle * .5f, Vector3.up) * direction;
 

@@ -37,7 +37,7 @@ public class LevelBar : MonoBehaviour {
 		// The GENETICIST character doubles the stored XP, not the countdown.
 		if (growXP > 0 && Time.time - growTime > timePerPoint)
 		{
-			int xpToAdd = Mathf.FloorToInt ((Time.time-growTime) / timePerPoint);
+			int xpToAdd = Mathf.Min (growXP, Mathf.FloorToInt ((Time.time-growTime) / timePerPoint));
 			GameData.AddXP ((GameData.IsCharacterUnlocked(CharacterType.GENETICIST)) ? xpToAdd*2 : xpToAdd);
 			growXP -= xpToAdd;
 			if (growXP < 0)growXP = 0;

@@ -35,7 +35,7 @@ public class LightningEffect : MonoBehaviour
             else if (i == numPositions - 1)
                 p = p1;
             else
-                p = Vector3.Lerp(p0, p1, (float)i / numPositions) +
+                p = Vector3.Lerp(p0, p1, (float)i / (numPositions - 1)) +
                     new Vector3(
                     Random.Range(-le.perturbAmount, le.perturbAmount),
                     0, Random.Range(-le.perturbAmount, le.perturbAmount));

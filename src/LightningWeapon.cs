@@ -58,7 +58,7 @@ public class LightningWeapon : Weapon
                         closest = hit;
                 }
                 Enemy enemy = closest.collider.gameObject.GetComponent<Enemy>();
-                if (enemy != null)
+                if (enemy != null && !hitEnemies.Contains(enemy))
                 {
                     hitEnemies.Add(enemy);
                     bool hit = enemy.Damage(damage, closest.point, shotDirection * 500f * stoppingPower, destructionEffect, true);

@@ -1818,10 +1818,10 @@ public class MainPlayer : MonoBehaviour
 			}
 		}
 		
-		// Score is the furthest z reached; it only rises, and each achievement fires only when the
-		// score hits exactly 100 or 300.
+		// Score is the furthest z an accepted hop goes to; it only rises, and each achievement fires
+		// only when the score hits exactly 100 or 300.
 		int score = (int)dest.z;
-		if (score > GameData.GetScore()) {
+		if (hopDest != groundPosition && score > GameData.GetScore()) {
 			GameData.SetScore(score);
 			if (score == 100) {
 				GameServiceManager.Instance.UnlockAchievement(AchievementType.SURVIVOR);

@@ -48,6 +48,7 @@ public class MenuControllerSupport : MonoBehaviour {
                 ExecuteEvents.Execute(selectedMenuItem.gameObject, data, ExecuteEvents.submitHandler);
                 // After submitting, the highlight jumps to the counterpart, if one is set.
                 if (selectedMenuItem.counterpart != null){
+                    selectedMenuItem.UnHighlight();
                     selectedMenuItem = selectedMenuItem.counterpart;
                     selectedMenuItem.Highlight();
                 }

@@ -18,6 +18,8 @@ public class ProjectileWeapon : Weapon
 				// -10, 0 and 10.
 				Vector3 rotated = Quaternion.AngleAxis((float)(i + 0.5f) / (float)concurrentShots * spreadAngle - spreadAngle * 0.5f, Vector3.up) * direction;
 				GameObject clone = Instantiate(projectileObject, visualOrigin, Quaternion.LookRotation(rotated)) as GameObject;
+				Projectile projectile = clone.GetComponent<Projectile>();
+				projectile.Init(visualOrigin, rotated, damage, 1f, projectile.impactStrength);
 			}
 		}
 		// Ammo is decremented even when empty; returns true once the weapon is spent.

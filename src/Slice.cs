@@ -778,8 +778,8 @@ public class Slice : MonoBehaviour {
       return;
     }
 
-    // Lane 0 skips this check, so an obstacle can land on it even when it is reserved.
-    if (x > 0 && x < walkability.Length) {
+    // An unwalkable or reserved lane takes no obstacle unless it is offset in depth.
+    if (x >= 0 && x < walkability.Length) {
       if (!walkability[x] || traversability[x]) {
         if (zOffset == 0)
           return;

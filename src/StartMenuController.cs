@@ -30,6 +30,11 @@ public class StartMenuController : MonoBehaviour {
 	private void Awake () {
 		RecordingManager.Instance.SettingsChanged += UpdateRecordingUI;
 	}
+
+	private void OnDestroy () {
+		if (RecordingManager.Instance != null)
+			RecordingManager.Instance.SettingsChanged -= UpdateRecordingUI;
+	}
 	
 	// Use this for initialization
 	void Start () {

@@ -44,7 +44,7 @@ public class TeslaCoil : MonoBehaviour {
       Vector3 space = new Vector3(Mathf.Round(emitter.position.x + Random.Range(-range, range)),
           transform.position.y,
           Mathf.Round(emitter.position.z + Random.Range(-range, range)));
-      // Targets within one unit of the coil are skipped, but the loop still reschedules.
+      // Targets within one unit of the coil are skipped; the loop reschedules on the next frame.
       if ((space - transform.position).magnitude > 1f) {
         // The first arc may fire at once; later ones wait at least minPeriod.
         float delay = Random.Range(first ? 0 : minPeriod, maxPeriod);
@@ -76,6 +76,9 @@ public class TeslaCoil : MonoBehaviour {
             GroundShockEffect.Create(space, shockTime);
           }
         }
+      }
+      else {
+        yield return null;
       }
       // Each arc restarts its own coroutine, so concurrentArcs independent loops run for the
       // coil's lifetime.

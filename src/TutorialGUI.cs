@@ -47,9 +47,9 @@ public class TutorialGUI : MonoBehaviour
 		}
 		if(sideToSide)
 		{
-			// The parameter is used as radians but wraps at 360, so the sway jumps slightly at
-			// each wrap. The offset runs from -1.5 to 0.5 times sideToSideDist.
-			sideToSideParam = (sideToSideParam + Time.deltaTime * sideToSideSpeed) % 360;
+			// The parameter is in radians and wraps at 2π. The offset runs from -1.5 to 0.5 times
+			// sideToSideDist.
+			sideToSideParam = (sideToSideParam + Time.deltaTime * sideToSideSpeed) % (2 * Mathf.PI);
 			transform.position = basePos + Vector3.right * (Mathf.Sin(sideToSideParam) - 0.5f) * sideToSideDist;
 		}
 		

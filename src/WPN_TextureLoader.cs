@@ -20,10 +20,12 @@ public class WPN_TextureLoader : EventDispatcher {
         WWW www  = new WWW(_url);
 
         // Suspends until the download finishes; listeners then get the texture with the "loaded"
-        // event.
+        // event, unless the download failed.
         yield return www;
 
-        dispatch ("loaded", www.texture);
+        if (www.error == null)
+            dispatch ("loaded", www.texture);
+        www.Dispose();
 
 
     }

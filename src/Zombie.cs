@@ -49,14 +49,14 @@ public class Zombie : Enemy
 	
 	/// <summary>
 	/// Health counts down through stages. At 2 the left arm falls off, at 1 the right arm, and at 0
-	/// the whole body goes. Hits after death return true without effect.
+	/// the whole body goes. Hits after death return false without effect.
 	/// </summary>
 	public override bool Damage(int damage, Vector3 position, Vector3 force, DestructionEffect effect, bool isWeapon = false)
 	{
-		// Already dead, so this only reports the kill again and does not gib twice.
+		// Already dead, so this reports no new kill and does not gib twice.
 		if(health <= 0)
 		{
-			return true;
+			return false;
 		}
 		
 		health -= damage;

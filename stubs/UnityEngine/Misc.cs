@@ -116,11 +116,11 @@ namespace UnityEngine
 	/// A download, done at once: a file:// URL is read from disk; any other URL fails, as there is no
 	/// network.
 	/// </summary>
-	public sealed class WWW
+	public sealed class WWW : IDisposable
 	{
 		public readonly string url;
 		public readonly string error;
-		readonly byte[] bytes = new byte[0];
+		byte[] bytes = new byte[0];
 
 		public WWW(string url)
 		{
@@ -134,6 +134,7 @@ namespace UnityEngine
 		public static string EscapeURL(string s) { return Uri.EscapeDataString(s).Replace("%20", "+"); }
 
 		public bool isDone { get { return true; } }
+		public void Dispose() { bytes = new byte[0]; }
 		public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
 
 		/// <summary>A texture of a PNG's size (the width and height in its header); null for other data.</summary>
