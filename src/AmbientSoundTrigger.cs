@@ -27,7 +27,7 @@ public class AmbientSoundTrigger : MonoBehaviour
 		AmbientSoundTrigger ast = go.GetComponent<AmbientSoundTrigger>();
 		// Each step of index places the trigger one unit further forward than the prefab's
 		// position.
-		ast.transform.position += (float) index * Vector3.forward;
+		ast.transform.position += index * Vector3.forward;
 		ast.soundscapeType = soundscapeType;
 		return ast;
 	}

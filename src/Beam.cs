@@ -156,7 +156,7 @@ public class Beam : MonoBehaviour
 		for(int i = 0; i < numPoints; i++)
 		{
 			// t runs from 0 to 1 along the line; with 5 points it is 0, 0.25, 0.5, 0.75, 1.
-			float t = ((float) i) / ((float) (numPoints - 1));
+			float t = ((float) i) / (numPoints - 1);
 			Vector3 v = Vector3.Lerp(startPos, endPos, t);
 			switch(bl.beamType)
 			{

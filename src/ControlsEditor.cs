@@ -26,7 +26,7 @@ public class ControlsEditor : MonoBehaviour
 		baseScale = transform.localScale;
 		
 		// Physical width in inches; a dpi of 0 gives infinity, which counts as a large screen.
-		float l = (float) Screen.width / Screen.dpi;
+		float l = Screen.width / Screen.dpi;
 		
 		RectTransform rect = GetComponent<RectTransform>();
 		if(l > largeScreenWidthInInches && rect != null)

@@ -228,7 +228,7 @@ public class Dilophosaurus : Enemy
 	{
 		Vector3 result = Vector3.zero;
 		Direction direction = Direction.None;
-		Vector3 toPlayer = ((Component)player).transform.position - groundPosition;
+		Vector3 toPlayer = player.transform.position - groundPosition;
 		// While on a floater it always steps back and ignores failedDirections.
 		if (curFloater != null)
 		{
@@ -282,7 +282,7 @@ public class Dilophosaurus : Enemy
 				direction = Direction.Back;
 			}
 		}
-		else if (Mathf.Round(groundPosition.x) == Mathf.Round(((Component)player).transform.position.x) && !player.IsDead())
+		else if (Mathf.Round(groundPosition.x) == Mathf.Round(player.transform.position.x) && !player.IsDead())
 		{
 			if (!failedDirections.Contains(Direction.Back))
 			{
