@@ -166,7 +166,7 @@ public class Dilophosaurus : Enemy
 		if (Physics.Linecast(groundPosition + Vector3.up * 0.5f, groundPosition + Vector3.up * 0.5f + transform.forward.normalized * maxSecondaryAttackRange, out hitInfo, biteLayerMask))
 		{
 			// Check if the attack killed the player.
-			if(MainPlayer.Instance.Damage(secondaryAttackDamage, false) && GameData.curCharacter == 6 && Jungle.rainy)
+			if(MainPlayer.Instance.Damage(secondaryAttackDamage, false) && GameData.curCharacter == (int) CharacterType.NED && Jungle.rainy)
 			{
 				GameServiceManager.Instance.UnlockAchievement(AchievementType.MAGICWORD);
 			}

@@ -7,7 +7,7 @@ public class DilophosaurusSpit : EnemyProjectile
 	/// </summary>
 	protected override void OnPlayerKilled()
 	{
-		if(GameData.curCharacter == 6 && Jungle.rainy)
+		if(GameData.curCharacter == (int) CharacterType.NED && Jungle.rainy)
 		{
 			GameServiceManager.Instance.UnlockAchievement(AchievementType.MAGICWORD);
 		}
