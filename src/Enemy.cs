@@ -256,10 +256,10 @@ public class Enemy : MonoBehaviour {
             // carried it sideways since the target was picked. If the tile is taken the hop is
             // held and retried next frame.
             if (jumpOffLog) {
-                int z = (int)Mathf.Round(groundPosition.x);
-                if (targetSlice.Claim(z)) {
-                    nextClaim = z;
-                    groundTarget = new Vector3(z, targetSlice.SurfaceHeight(), targetSlice.Index());
+                int x = (int)Mathf.Round(groundPosition.x);
+                if (targetSlice.Claim(x)) {
+                    nextClaim = x;
+                    groundTarget = new Vector3(x, targetSlice.SurfaceHeight(), targetSlice.Index());
                     if (curFloater != null) {
                         curFloater.UnbindEnemy(this);
                     }
@@ -419,13 +419,13 @@ public class Enemy : MonoBehaviour {
         // one entry to failedDirections.
         while (maxAttempts-- >= 0) {
             if (targetDirection != Vector3.zero) {
-                Vector3 temp = groundPosition + targetDirection;
-                Slice ts = MapGenerator.Instance.SliceAt(temp.z);
+                Vector3 targetPosition = groundPosition + targetDirection;
+                Slice ts = MapGenerator.Instance.SliceAt(targetPosition.z);
                 if (ts != null) {
                     Water w = ts.GetComponent<Water>();
                     // Water and death tiles are skipped; riding logs only happens through
                     // jumpToLog.
-                    if (w != null || ts.DeathAt((int)Mathf.Round(temp.x))) {
+                    if (w != null || ts.DeathAt((int)Mathf.Round(targetPosition.x))) {
                         targetDirection = ChooseDirection();
                         continue; // ignore water and death cliffs
                     }
@@ -435,19 +435,19 @@ public class Enemy : MonoBehaviour {
                         jumpOffLog = true;
                         failedDirections.Clear();
                         targetSlice = ts;
-                        groundTarget = new Vector3((int)Mathf.Round(temp.x), temp.y, (int)Mathf.Round(temp.z));
+                        groundTarget = new Vector3((int)Mathf.Round(targetPosition.x), targetPosition.y, (int)Mathf.Round(targetPosition.z));
                         turnDirection = Vector3.back;
                         isTurning = true;
                         break;
                     }
-                    else if (ignoreClaims || ts.Claim((int)Mathf.Round(temp.x))) {
+                    else if (ignoreClaims || ts.Claim((int)Mathf.Round(targetPosition.x))) {
                         failedDirections.Clear();
                         if (!ignoreClaims) {
-                            nextClaim = (int)Mathf.Round(temp.x);
+                            nextClaim = (int)Mathf.Round(targetPosition.x);
                         }
-                        temp.y = ts.SurfaceHeight();
+                        targetPosition.y = ts.SurfaceHeight();
                         targetSlice = ts;
-                        groundTarget = new Vector3((int)Mathf.Round(temp.x), temp.y, (int)Mathf.Round(temp.z));
+                        groundTarget = new Vector3((int)Mathf.Round(targetPosition.x), targetPosition.y, (int)Mathf.Round(targetPosition.z));
                         if (targetDirection != turnDirection) {
                             turnDirection = targetDirection.normalized; 
                             isTurning = true;
