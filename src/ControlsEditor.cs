@@ -26,10 +26,10 @@ public class ControlsEditor : MonoBehaviour
 		baseScale = transform.localScale;
 		
 		// Physical width in inches; a dpi of 0 gives infinity, which counts as a large screen.
-		float l = Screen.width / Screen.dpi;
+		float widthInInches = Screen.width / Screen.dpi;
 		
 		RectTransform rect = GetComponent<RectTransform>();
-		if(l > largeScreenWidthInInches && rect != null)
+		if(widthInInches > largeScreenWidthInInches && rect != null)
 		{
 			scale = largeScreenScaleFactor;
 		}

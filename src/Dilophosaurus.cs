@@ -25,8 +25,8 @@ public class Dilophosaurus : Enemy
 	/// </summary>
 	public static Dilophosaurus Create(Slice slice, int x)
 	{
-		GameObject goPrefab = PrefabFactory.Instance.CreateDilophosaurus();
-		Dilophosaurus result = goPrefab.GetComponent<Dilophosaurus>();
+		GameObject go = PrefabFactory.Instance.CreateDilophosaurus();
+		Dilophosaurus result = go.GetComponent<Dilophosaurus>();
 		result.transform.position = new Vector3(x, slice.SurfaceHeight(), slice.Index());
 		result.groundPosition = result.transform.position;
 		result.groundTarget = result.groundPosition;
