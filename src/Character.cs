@@ -328,8 +328,6 @@ public class Character : MonoBehaviour
 			ind = 0;
 
 		GameObject player = Instantiate(Resources.Load(characterPaths[ind]),position,rotation) as GameObject;
-		Character character = player.GetComponent<Character>();
-		
-		return character;
+		return player.GetComponent<Character>();
 	}
 }
