@@ -63,10 +63,10 @@ public class InstantWeapon : Weapon
                 foreach (RaycastHit h in outerhits)
                     hits.Add(h);
 
-                bool passesThroughObstacles = false;
+                bool rayStopped = false;
                 // RaycastAll does not return hits in order, so the nearest remaining hit is picked
                 // and removed on each pass.
-                while (hits.Count > 0 && !passesThroughObstacles)
+                while (hits.Count > 0 && !rayStopped)
                 {
                     RaycastHit closest = hits[0];
                     foreach (RaycastHit hit in hits)
@@ -92,7 +92,7 @@ public class InstantWeapon : Weapon
                         if (piercing == 0)
                         {
                             tracerEnd = visualOrigin + shotDirection * closest.distance;
-                            passesThroughObstacles = true; // break
+                            rayStopped = true; // break
                         }
                     }
                     else
@@ -107,7 +107,7 @@ public class InstantWeapon : Weapon
                             {
                                 tracerEnd = closest.point;
                                 tracerEnd = visualOrigin + shotDirection * closest.distance;
-                                passesThroughObstacles = true;
+                                rayStopped = true;
                             }
                         }
                     }

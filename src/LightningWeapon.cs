@@ -48,8 +48,8 @@ public class LightningWeapon : Weapon
             foreach (RaycastHit h in outerhits)
                 hits.Add(h);
 
-            bool passesThroughObstacles = false;
-            while (hits.Count > 0 && !passesThroughObstacles)
+            bool rayStopped = false;
+            while (hits.Count > 0 && !rayStopped)
             {
                 RaycastHit closest = hits[0];
                 foreach (RaycastHit hit in hits)
