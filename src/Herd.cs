@@ -82,7 +82,7 @@ public class Herd : Slice {
 		}
 
 		// Time gap advanced each pass; it is 0 before the first herder exists.
-		float offset = 0f;
+		float timeGap = 0f;
 		List<Herder> herders = new List<Herder> ();
 		// Fills the strip in advance: each pass moves every herder forward by one spawn gap, then
 		// adds a new one at the edge, until the oldest leaves the -5 to 15 range in x.
@@ -91,7 +91,7 @@ public class Herd : Slice {
 
 			foreach (Herder zombie in herders) {
 				// Move the zombies along to where they should be once the level has scrolled into view
-				zombie.transform.position += zombie.transform.forward * speed * offset;
+				zombie.transform.position += zombie.transform.forward * speed * timeGap;
 
 				// Spawn points are exactly -5 and 15, so a new herder is not yet counted as
 				// offscreen.
@@ -115,7 +115,7 @@ public class Herd : Slice {
 
 			herders.Add (herder);
 
-			offset = Random.Range (minSpacing, maxSpacing) / speed;
+			timeGap = Random.Range (minSpacing, maxSpacing) / speed;
 		}
 	}
 
