@@ -461,7 +461,6 @@ public class Hero : MonoBehaviour
             ind = 0;
 
         GameObject character = Instantiate(Resources.Load(heroPaths[ind]), position, rotation) as GameObject;
-        Hero hero = character.GetComponent<Hero>();
-        return hero;
+        return character.GetComponent<Hero>();
     }
 }
