@@ -190,7 +190,7 @@ public class GameData : MonoBehaviour {
 	public static bool IsCharacterUnlocked(CharacterType type){
 		bool result = false;
 		if (characters[(int)type] > 0) {
-			result = true;;
+			result = true;
 		} else {
 			result = (GetPlayerXPLevel() >= characterUnlockLevels[(int)type]);
 		}
