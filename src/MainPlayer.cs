@@ -303,7 +303,7 @@ public class MainPlayer : MonoBehaviour
 		DismissGameplayGUI();
 		GameCamera.DoDeathEffect(true);
 		deathState = DeathState.Sweep;
-		StartCoroutine(WaitThenDie(dragTime, deathState));
+		StartCoroutine(WaitThenDie(sweepTime, deathState));
 
 		if( hero != null )
 		{
@@ -1193,7 +1193,7 @@ public class MainPlayer : MonoBehaviour
 				// Leaving the lane range (x below -1 or at 10 and above) kills: mid-hop or off a
 				// floater it counts as drowning, while standing on a floater that drifted out
 				// counts as being swept away.
-				if( transform.position.x < -1 || transform.position.x >= 10 )
+				if( transform.position.x < -1 || transform.position.x >= PlayerController.laneWidth )
 				{
 					if( groundPosition != hopDest || floater == null  )
 					{
