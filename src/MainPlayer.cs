@@ -819,8 +819,7 @@ public class MainPlayer : MonoBehaviour
 	private void AdvancePickups(float t) {
 		List<Pickup> removeAfter = new List<Pickup>();
 		foreach (Pickup active in activePickups) {
-			bool b = active.Advance(t);
-			if (b) {
+			if (active.Advance(t)) {
 				// The GUI is set to zero first because the expired pickup has left the list before
 				// RefreshPickupGUI runs.
 				PowerupsGUI.UpdateGUI(active.pickupType, 0);
@@ -1854,17 +1853,17 @@ public class MainPlayer : MonoBehaviour
 
 		if( hero != null )
 		{
-			AudioClip a = hero.AdditionalMovementSound();
-			if( a != null )
+			AudioClip movementClip = hero.AdditionalMovementSound();
+			if( movementClip != null )
 			{
-				audio.PlayOneShot(a);	
+				audio.PlayOneShot(movementClip);	
 			}
 
-			AudioClip c = hero.HopAudio(fast);
+			AudioClip hopClip = hero.HopAudio(fast);
 
-			if( c != null )
+			if( hopClip != null )
 			{
-				audio.PlayOneShot(c);
+				audio.PlayOneShot(hopClip);
 				return;
 			}
 		}
