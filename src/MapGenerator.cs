@@ -36,8 +36,7 @@ public class MapGenerator : MonoBehaviour
 		int coverage = -8;
 		for (int i = 0; i < slices.Length; i++)
 		{
-			Slice newSlice = makeNextSlice(coverage++, i);
-			slices[i] = newSlice;
+			slices[i] = makeNextSlice(coverage++, i);
 		}
 		
 		// Must match the magnitude of the starting coverage above.
@@ -458,7 +457,7 @@ public class MapGenerator : MonoBehaviour
 						int width = Probability.GetWeightedChoice(new int[] { 2, 3, 4, 5 }, new int[] { 3, 6, 4, 1 });
 						
 						// All slices of this herd share one randomly chosen direction.
-						Herd.SetDirection(Random.Range(0, 2) == 0 ? true : false);
+						Herd.SetDirection(Random.Range(0, 2) == 0);
 						
 						for (int j = 0; j < width; j++)
 						{
