@@ -47,26 +47,26 @@ public class Pen : Slice {
 
         // Countdown through a special-obstacle run: set to 1..3 at the start piece, 0 marks the
         // end piece, below 0 means plain fence.
-        int ttsfn = -1;
+        int specialRunLeft = -1;
         // Never incremented, so the forced-start branch applies whenever no run has begun by
         // Length - 5.
         int passes = 0;
         for (int i = 1; i < slice.walkability.Length - 1; i++) {
-            if (ttsfn < 0 && (Random.Range(0, 2) == 0 && i < slice.walkability.Length - 5 || 
-                              passes == 0 && i == slice.walkability.Length - 5)) {
+            if (specialRunLeft < 0 && (Random.Range(0, 2) == 0 && i < slice.walkability.Length - 5 || 
+                                       passes == 0 && i == slice.walkability.Length - 5)) {
                 // At Length - 5 the run length is capped at 2 so it ends before the last post;
                 // with Length 12 a run forced at i = 7 ends by i = 9.
-                ttsfn = Random.Range(1, (i == slice.walkability.Length - 5) ? 3 : 4);
-                GameObject b = slice.createSpecialObstacle(i, 0, 2, false, false);
+                specialRunLeft = Random.Range(1, (i == slice.walkability.Length - 5) ? 3 : 4);
+                slice.createSpecialObstacle(i, 0, 2, false, false);
                 // Skips the decrement so the run length counts the cells after the start piece.
                 continue;
-            } else if (ttsfn == 0) {
+            } else if (specialRunLeft == 0) {
                 slice.createSpecialObstacle(i, 1, 2, false, false);
-            } else if (ttsfn < 0) {
+            } else if (specialRunLeft < 0) {
                 slice.createFenceObstacle(i, 0, 2);
             }
 
-            ttsfn--;
+            specialRunLeft--;
         }
         slice.makeExterior(false, true, true, true);
         slice.ComputeTraversability();
@@ -86,21 +86,21 @@ public class Pen : Slice {
         slice.createFenceObstacle(0, 3, 0);
         slice.createFenceObstacle(slice.walkability.Length - 1, 4, 0);
 
-        int ttsfn = -1;
+        int specialRunLeft = -1;
         int passes = 0;
         for (int i = 1; i < slice.walkability.Length - 1; i++) {
-            if (ttsfn < 0 && (Random.Range(0, 2) == 0 && i < slice.walkability.Length - 5 || 
-                              passes == 0 && i == slice.walkability.Length - 5)) {
-                ttsfn = Random.Range(1, (i == slice.walkability.Length - 5) ? 3 : 4);
-                GameObject b = slice.createSpecialObstacle(i, 1, 0, false, false);
+            if (specialRunLeft < 0 && (Random.Range(0, 2) == 0 && i < slice.walkability.Length - 5 || 
+                                       passes == 0 && i == slice.walkability.Length - 5)) {
+                specialRunLeft = Random.Range(1, (i == slice.walkability.Length - 5) ? 3 : 4);
+                slice.createSpecialObstacle(i, 1, 0, false, false);
                 continue;
-            } else if (ttsfn == 0) {
-                GameObject b = slice.createSpecialObstacle(i, 0, 0, false, false);
-            } else if (ttsfn < 0) {
+            } else if (specialRunLeft == 0) {
+                slice.createSpecialObstacle(i, 0, 0, false, false);
+            } else if (specialRunLeft < 0) {
                 slice.createFenceObstacle(i, 0, 0);
             }
 
-            ttsfn--;
+            specialRunLeft--;
         }
         slice.makeExterior(false, true, true, true);
         slice.ComputeTraversability();
