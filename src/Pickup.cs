@@ -61,17 +61,13 @@ public class Pickup : MonoBehaviour
 	public static Pickup CreatePistol()
 	{
 		GameObject clone = PrefabFactory.Instance.CreateWeaponPickup(1);
-		Pickup pickup = clone.GetComponent<Pickup>();
-		
-		return pickup;
+		return clone.GetComponent<Pickup>();
 	}
 	
 	public static Pickup CreatePistolOrShotgun()
 	{
 		GameObject clone = PrefabFactory.Instance.CreateWeaponPickup(Random.Range(0, 2) == 0 ? 1 : 3);
-		Pickup pickup = clone.GetComponent<Pickup>();
-		
-		return pickup;
+		return clone.GetComponent<Pickup>();
 	}
 
 	public static Pickup CreateRPG()
@@ -87,17 +83,13 @@ public class Pickup : MonoBehaviour
 	public static Pickup CreateWeapon()
 	{
 		GameObject clone = PrefabFactory.Instance.CreateWeaponPickup_Random();
-		Pickup pickup = clone.GetComponent<Pickup>();
-		
-		return pickup;
+		return clone.GetComponent<Pickup>();
 	}
 
 	public static Pickup CreateCoin()
 	{
 		GameObject clone = PrefabFactory.Instance.CreatePickup(0);
-		Pickup pickup = clone.GetComponent<Pickup>();
-		
-		return pickup;
+		return clone.GetComponent<Pickup>();
 	}
 
 	public static Pickup CreateRandom()
@@ -108,9 +100,7 @@ public class Pickup : MonoBehaviour
 			return CreateWeapon();
 		case 1:
 			GameObject clone = PrefabFactory.Instance.CreatePickup_Random_NoCoin();
-			Pickup pickup = clone.GetComponent<Pickup>();
-			
-			return pickup;
+			return clone.GetComponent<Pickup>();
 		default:
 			return CreateCoin();
 		}
