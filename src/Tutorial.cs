@@ -45,9 +45,9 @@ public class Tutorial : Slice
 		
 		tut.SetTraversability(previousTraversability);
 		// punch
-		tut.traversability[(int)secondPathX] = true;
-		tut.traversability[(int)centerPathX] = true;
-		tut.traversability[(int)secondPathX - 1] = true;
+		tut.traversability[secondPathX] = true;
+		tut.traversability[centerPathX] = true;
+		tut.traversability[secondPathX - 1] = true;
 		
 		// Runs after the punches, so the forced-open columns are part of the traversability handed
 		// to the next slice.
@@ -74,20 +74,20 @@ public class Tutorial : Slice
 		{
 			if(index > 0)
 			{
-				tut.createFenceObstacle((int)secondPathX, 0, 1);
-				tut.createFenceObstacle((int)secondPathX + 2, 0, 1);				
+				tut.createFenceObstacle(secondPathX, 0, 1);
+				tut.createFenceObstacle(secondPathX + 2, 0, 1);				
 			}
 			else if(index == -1 || index == -2)
 			{
-				tut.traversability[(int)secondPathX] = true;
-				tut.traversability[(int)secondPathX + 2] = true;
+				tut.traversability[secondPathX] = true;
+				tut.traversability[secondPathX + 2] = true;
 			}
 			else
 			{
-				tut.createSpecialObstacle((int)secondPathX, 0, 0);
+				tut.createSpecialObstacle(secondPathX, 0, 0);
 			}
 			
-			tut.traversability[(int)centerPathX] = true;
+			tut.traversability[centerPathX] = true;
 		}
 		
 		tut.makeInterior(UnityEngine.Random.Range(minObstacles, maxObstacles + 1), false, false);
@@ -108,26 +108,26 @@ public class Tutorial : Slice
 		
 		tut.Color();		
 		
-		for(int i = 0; i < (int)secondPathX - 1; ++i)
+		for(int i = 0; i < secondPathX - 1; ++i)
 		{
 			tut.createFenceObstacle(i, 0, 0);
 		}
 		
-		tut.createFenceObstacle((int)secondPathX - 1, 1, 0);
-		tut.createFenceObstacle((int)centerPathX, 4, 0);
+		tut.createFenceObstacle(secondPathX - 1, 1, 0);
+		tut.createFenceObstacle(centerPathX, 4, 0);
 		
-		tut.traversability[(int)secondPathX] = true;
+		tut.traversability[secondPathX] = true;
 		
 		// Fences start again at column 5 to the array end, so column 5 is fenced twice, once here
 		// and once above.
-		for(int i = (int)centerPathX; i < tut.walkability.Length; ++i)
+		for(int i = centerPathX; i < tut.walkability.Length; ++i)
 		{
 			tut.createFenceObstacle(i, 0, 0);
 		}
 		
 		// Index 5 is taken straight into the triggers array, so the prefab's triggers array needs
 		// at least 6 entries.
-		GameObject backTrigger = (GameObject)Instantiate(tut.triggers[(int)5]);
+		GameObject backTrigger = (GameObject)Instantiate(tut.triggers[5]);
 		backTrigger.transform.position = new Vector3(secondPathX, tut.SurfaceHeight(), index);
 		backTrigger.transform.parent = tut.transform;
 		tut.makeExterior(false, true, true, true);
@@ -142,8 +142,8 @@ public class Tutorial : Slice
 		
 		tut.Color();		
 		tut.createFenceObstacle(secondPathX - 1, 0, 1);
-		tut.createFenceObstacle((int)centerPathX, 0, 1);
-		tut.traversability[(int)secondPathX] = true;
+		tut.createFenceObstacle(centerPathX, 0, 1);
+		tut.traversability[secondPathX] = true;
 
 		tut.makeInterior(UnityEngine.Random.Range(minObstacles, maxObstacles + 1), false, false);
 		tut.makeExterior(false, true, true, true);
@@ -159,16 +159,16 @@ public class Tutorial : Slice
 		
 		tut.Color();
 		
-		tut.createFenceObstacle((int)centerPathX + 1, 4, 0);
+		tut.createFenceObstacle(centerPathX + 1, 4, 0);
 		// Counts down from 7 to 6 and fences both columns beside the variant-4 fence at column 6.
-		for(int i = (int)centerPathX + 2; i > (int)centerPathX; --i)
+		for(int i = centerPathX + 2; i > centerPathX; --i)
 		{
 			tut.createFenceObstacle(i, 0, 0);
 		}
 
 		tut.createFenceObstacle(secondPathX - 1, 2, 0);
-		tut.createFenceObstacle((int)centerPathX, 0, 1);
-		tut.traversability[(int)secondPathX] = true;
+		tut.createFenceObstacle(centerPathX, 0, 1);
+		tut.traversability[secondPathX] = true;
 		
 		
 		tut.makeInterior(UnityEngine.Random.Range(minObstacles, maxObstacles + 1), false, false);
@@ -189,19 +189,19 @@ public class Tutorial : Slice
 		
 		tut.Color();
 		
-		tut.createSpecialObstacle((int)centerPathX + 1, firstPathX - 4, 0);
-		Enemy e = tut.AddZombie((int)centerPathX + 2);
+		tut.createSpecialObstacle(centerPathX + 1, firstPathX - 4, 0);
+		Enemy e = tut.AddZombie(centerPathX + 2);
 		// AddZombie may return null, and then the slice simply has no tutorial enemy.
 		if(e != null)
 		{
 			e.MakeTutorialEnemy();
 		}
-		tut.createSpecialObstacle((int)centerPathX + 3, firstPathX - 4, 0);
+		tut.createSpecialObstacle(centerPathX + 3, firstPathX - 4, 0);
 
 		tut.createFenceObstacle(secondPathX - 1, 0, 1);
-		tut.createFenceObstacle((int)centerPathX, 0, 1);
-		tut.traversability[(int)centerPathX + 2] = true;
-		tut.traversability[(int)secondPathX] = true;
+		tut.createFenceObstacle(centerPathX, 0, 1);
+		tut.traversability[centerPathX + 2] = true;
+		tut.traversability[secondPathX] = true;
 		
 		tut.makeInterior(UnityEngine.Random.Range(minObstacles, maxObstacles + 1), false, false);
 		tut.makeExterior(false, true, true, true);
@@ -220,16 +220,16 @@ public class Tutorial : Slice
 		
 		tut.Color();
 		
-		for(int i = (int)centerPathX + 1; i <= (int)centerPathX + 2; ++i)
+		for(int i = centerPathX + 1; i <= centerPathX + 2; ++i)
 		{
 			tut.createFenceObstacle(i, 0, 0);
 		}
 		
 		
-		tut.createFenceObstacle((int)centerPathX + 3, firstPathX - 4, 0);
-		tut.createFenceObstacle((int)centerPathX + 1, 1, 0);
-		tut.createFenceObstacle((int)secondPathX, 0, 1);
-		tut.traversability[(int)centerPathX] = true;
+		tut.createFenceObstacle(centerPathX + 3, firstPathX - 4, 0);
+		tut.createFenceObstacle(centerPathX + 1, 1, 0);
+		tut.createFenceObstacle(secondPathX, 0, 1);
+		tut.traversability[centerPathX] = true;
 		
 		tut.makeInterior(UnityEngine.Random.Range(minObstacles, maxObstacles + 1), false, false);
 		tut.makeExterior(false, true, true, true);
@@ -245,19 +245,19 @@ public class Tutorial : Slice
 		
 		tut.Color();
 		
-		tut.createFenceObstacle((int)secondPathX, 0, 1);
+		tut.createFenceObstacle(secondPathX, 0, 1);
 		tut.createFenceObstacle(firstPathX + 1, 0, 1);
 		
 		// Opens columns 5 to 7 so the player can move sideways from the centre path to the first
 		// path.
-		for(int i = (int)centerPathX; i <= (int)centerPathX + 2; ++i)
+		for(int i = centerPathX; i <= centerPathX + 2; ++i)
 		{
 			tut.traversability[i] = true;
 		}
 		
 		// Trigger entries are placed by array index. Index 1 here sits on the centre column, and
 		// the index-2 triggers sit on the first path.
-		GameObject kinkTrigger = (GameObject)Instantiate(tut.triggers[(int)1]);
+		GameObject kinkTrigger = (GameObject)Instantiate(tut.triggers[1]);
 		kinkTrigger.transform.position = new Vector3(centerPathX, tut.SurfaceHeight(), index);
 		kinkTrigger.transform.parent = tut.transform;
 		
@@ -276,20 +276,20 @@ public class Tutorial : Slice
 		tut.Color();
 		
 		tut.createFenceObstacle(firstPathX + 1, 0, 1);
-		tut.traversability[(int)firstPathX] = true;
+		tut.traversability[firstPathX] = true;
 		
 		tut.createFenceObstacle(centerPathX + 1, 2, 0);
 		// The loop runs only once, for column 5.
-		for(int i = (int)centerPathX; i < (int)centerPathX + 1; ++i)
+		for(int i = centerPathX; i < centerPathX + 1; ++i)
 		{
 			tut.createFenceObstacle(i, 0, 0);
 		}
 				
 		tut.createFenceObstacle(firstPathX - 1, 1, 0);
 		
-		tut.traversability[(int)centerPathX] = true;
+		tut.traversability[centerPathX] = true;
 		
-		GameObject kinkPostTrigger = (GameObject)Instantiate(tut.triggers[(int)2]);
+		GameObject kinkPostTrigger = (GameObject)Instantiate(tut.triggers[2]);
 		kinkPostTrigger.transform.position = new Vector3(firstPathX, tut.SurfaceHeight(), index);
 		kinkPostTrigger.transform.parent = tut.transform;
 				
@@ -308,20 +308,20 @@ public class Tutorial : Slice
 		tut.Color();		
 		
 		tut.createFenceObstacle(firstPathX + 1, 0, 1);
-		tut.traversability[(int)firstPathX] = true;
+		tut.traversability[firstPathX] = true;
 		
 		tut.createFenceObstacle(centerPathX + 1, 4, 0);
-		for(int i = (int)secondPathX; i < (int)secondPathX + 3; ++i)
+		for(int i = secondPathX; i < secondPathX + 3; ++i)
 		{
 			tut.createFenceObstacle(i, 0, 0);
 		}
 		
-		tut.createFenceObstacle((int)secondPathX - 1, (int)secondPathX - 2, 0);
-		tut.traversability[(int)secondPathX] = true;
-		tut.createSpecialObstacle((int)secondPathX - 2, (int)secondPathX - 2, 0);
+		tut.createFenceObstacle(secondPathX - 1, secondPathX - 2, 0);
+		tut.traversability[secondPathX] = true;
+		tut.createSpecialObstacle(secondPathX - 2, secondPathX - 2, 0);
 		
 		// Fills column 2 down to 0 with ordinary obstacles, closing the left side.
-		for(int i = (int)secondPathX - 2; i >= 0; --i)
+		for(int i = secondPathX - 2; i >= 0; --i)
 		{
 			tut.createObstacle(i, 0, 0);
 		}
@@ -347,27 +347,27 @@ public class Tutorial : Slice
 		tut.createFenceObstacle(firstPathX + 1, 0, 1);
 		
 		// Opens columns 4 to 7 so the player can move from the first path across to the second.
-		for(int i = (int)secondPathX; i <= (int)secondPathX + 3; ++i)
+		for(int i = secondPathX; i <= secondPathX + 3; ++i)
 		{
 			tut.traversability[i] = true;
 		}		
 		
-		GameObject kinkTrigger = (GameObject)Instantiate(tut.triggers[(int)4]);
+		GameObject kinkTrigger = (GameObject)Instantiate(tut.triggers[4]);
 		kinkTrigger.transform.position = new Vector3(centerPathX, tut.SurfaceHeight(), index); 
 		kinkTrigger.transform.parent = tut.transform;
 		
-		tut.createSpecialObstacle((int)secondPathX - 1, (int)secondPathX - 2, 0);
-		Enemy e = tut.AddZombie((int)secondPathX - 2);
+		tut.createSpecialObstacle(secondPathX - 1, secondPathX - 2, 0);
+		Enemy e = tut.AddZombie(secondPathX - 2);
 		if(e != null)
 		{
 			e.MakeTutorialEnemy();
 		}
-		tut.traversability[(int)secondPathX - 2] = true;
-		tut.createObstacle((int)secondPathX - 3, 0, 0);
+		tut.traversability[secondPathX - 2] = true;
+		tut.createObstacle(secondPathX - 3, 0, 0);
 		
 		// A second trigger on column 7 in the same slice. Entering either trigger hides every hint
 		// except its own.
-		GameObject stayTrigger = (GameObject)Instantiate(tut.triggers[(int)3]);
+		GameObject stayTrigger = (GameObject)Instantiate(tut.triggers[3]);
 		stayTrigger.transform.position = new Vector3(firstPathX, tut.SurfaceHeight(), index); 
 		stayTrigger.transform.parent = tut.transform;
 		
@@ -396,9 +396,9 @@ public class Tutorial : Slice
 		
 		tut.createFenceObstacle(centerPathX, 2, 0);
 		tut.createFenceObstacle(secondPathX - 1, 0, 1);
-		tut.traversability[(int)secondPathX] = true;
+		tut.traversability[secondPathX] = true;
 		
-		tut.createSpecialObstacle((int)secondPathX - 2, (int)secondPathX - 1, 0);
+		tut.createSpecialObstacle(secondPathX - 2, secondPathX - 1, 0);
 		
 		tut.makeInterior(UnityEngine.Random.Range(minObstacles, maxObstacles + 1), false, false);
 		tut.makeExterior(false, true, true, true);
@@ -413,9 +413,9 @@ public class Tutorial : Slice
 		tut.transform.position += Vector3.forward * index;
 		
 		tut.Color();		
-		tut.createFenceObstacle((int)firstPathX - 1, 0, 1);
-		tut.createFenceObstacle((int)firstPathX + 1, 0, 1);
-		tut.traversability[(int)firstPathX] = true;
+		tut.createFenceObstacle(firstPathX - 1, 0, 1);
+		tut.createFenceObstacle(firstPathX + 1, 0, 1);
+		tut.traversability[firstPathX] = true;
 		
 		tut.makeInterior(UnityEngine.Random.Range(minObstacles, maxObstacles + 1), false, false);
 		tut.makeExterior(false, true, true, true);
@@ -430,13 +430,13 @@ public class Tutorial : Slice
 		tut.transform.position += Vector3.forward * index;
 		
 		tut.Color();		
-		tut.createFenceObstacle((int)firstPathX - 1, 0, 1);
-		tut.createFenceObstacle((int)firstPathX + 1, 0, 1);
+		tut.createFenceObstacle(firstPathX - 1, 0, 1);
+		tut.createFenceObstacle(firstPathX + 1, 0, 1);
 		
-		GameObject gunTrigger = (GameObject)Instantiate(tut.triggers[(int)2]);
+		GameObject gunTrigger = (GameObject)Instantiate(tut.triggers[2]);
 		gunTrigger.transform.position = new Vector3(firstPathX, tut.SurfaceHeight(), index); 
 		gunTrigger.transform.parent = tut.transform;
-		tut.traversability[(int)firstPathX] = true;
+		tut.traversability[firstPathX] = true;
 		
 		tut.makeInterior(UnityEngine.Random.Range(minObstacles, maxObstacles + 1), false, false);
 		tut.makeExterior(false, true, true, true);
