@@ -16,7 +16,7 @@ public class ProjectileWeapon : Weapon
 			for (int i = 0; i < concurrentShots; i++) {
 				// Shots sit at the centres of equal spread slices; 3 shots over 30 degrees fly at
 				// -10, 0 and 10.
-				Vector3 rotated = Quaternion.AngleAxis((float)(i + 0.5f) / (float)concurrentShots * spreadAngle - spreadAngle * 0.5f, Vector3.up) * direction;
+				Vector3 rotated = Quaternion.AngleAxis((i + 0.5f) / concurrentShots * spreadAngle - spreadAngle * 0.5f, Vector3.up) * direction;
 				GameObject clone = Instantiate(projectileObject, visualOrigin, Quaternion.LookRotation(rotated)) as GameObject;
 				Projectile projectile = clone.GetComponent<Projectile>();
 				projectile.Init(visualOrigin, rotated, damage, 1f, projectile.impactStrength);

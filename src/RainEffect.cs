@@ -137,7 +137,7 @@ public class RainEffect : MonoBehaviour
 			// Starts at the ray length so any hit is closer; RaycastAll gives no order, so the
 			// nearest hit is searched for.
 			float closestDistance = 25.0f;
-			RaycastHit[] hits = Physics.RaycastAll(start, Vector3.down, 25.0f, (int) splashCollidesWith);
+			RaycastHit[] hits = Physics.RaycastAll(start, Vector3.down, 25.0f, splashCollidesWith);
 			for(int j = 0; j < hits.Length; ++j)
 			{
 				if(hits[j].distance < closestDistance)

@@ -184,7 +184,7 @@ public class RecordingManager : MonoBehaviour
 		}
 
 		Texture2D texture = new Texture2D(target.width, target.height, TextureFormat.ARGB32, true);
-		Rect srcRect = new Rect(0, 0, (float)target.width, (float)target.height);
+		Rect srcRect = new Rect(0, 0, target.width, target.height);
 
 		// ReadPixels reads from the active render texture, so it is set before reading and cleared
 		// afterwards.

@@ -8,7 +8,7 @@ public class TreeGen : MonoBehaviour
 	void Start()
 	{
 		// Whole degrees 0 to 359.
-		transform.Rotate(new Vector3(0f, (float)Random.Range(0, 360), 0f));
+		transform.Rotate(new Vector3(0f, Random.Range(0, 360), 0f));
 		if(attachmentPoints.Length == 0 || leafPool.Length == 0)
 		{
 			return;
