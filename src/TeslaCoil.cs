@@ -59,7 +59,7 @@ public class TeslaCoil : MonoBehaviour {
             if (i == 0) {
               // The first spark waits until 0.1 s before the glow ends; the rest split
               // sparkEffectTime evenly.
-              yield return new WaitForSeconds(glowTime - 0.1f);
+              yield return new WaitForSeconds(glowTime - sparkEffectTime);
             }
             else {
               yield return new WaitForSeconds(sparkTime);

@@ -12,6 +12,6 @@ public class UnlockedCharactersCounter : MonoBehaviour {
 	void Update()
 	{
 		// Rebuilt every frame against a fixed total of 11.
-		text.text = "" + GameData.GetNumCharactersUnlocked() + "/" + 11;
+		text.text = "" + GameData.GetNumCharactersUnlocked() + "/" + (int)CharacterType.COUNT;
 	}
 }
