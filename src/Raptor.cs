@@ -125,8 +125,6 @@ public class Raptor : Enemy
 	
 	private void Bite()
 	{
-		Vector3 attackDirection = transform.forward;
-		
 		isAttacking = false;
 		
 		RaycastHit hit;

@@ -186,8 +186,6 @@ public class Rex : Enemy
 	
 	private void Bite()
 	{
-		Vector3 attackDirection = transform.forward;
-		
 		isAttacking = false;
 		// The rex always pauses 2 s after a bite and plays the hit sound; no ray test is done
 		// here.
