@@ -69,11 +69,11 @@ public class Turret : MonoBehaviour
 		if(GameData.gameState == GameState.PLAYING)
 		{
 			string anim = diagonal ? diagonalAnimation : straightAnimation;
-			AnimationState walk = animation[anim];
-			if(walk != null)
+			AnimationState animState = animation[anim];
+			if(animState != null)
 			{
-				walk.speed = 1;
-				walk.time = 0f;
+				animState.speed = 1;
+				animState.time = 0f;
 				animation.Play(anim);
 			}
 			
@@ -91,11 +91,11 @@ public class Turret : MonoBehaviour
 			
 			yield return new WaitForSeconds(waitAfterFire);
 			
-			if(walk != null)
+			if(animState != null)
 			{
 				// The same clip played backwards from its end lowers the top.
-				walk.speed = -1;
-				walk.time = walk.length;
+				animState.speed = -1;
+				animState.time = animState.length;
 				animation.Play(anim);
 			}
 			

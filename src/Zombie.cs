@@ -152,8 +152,8 @@ public class Zombie : Enemy
 		else
 		{
 			// Every Gibs under the body is released, including arms already dropped.
-			Gibs[] rgs = gameObject.GetComponentsInChildren<Gibs>();
-			foreach(Gibs g in rgs)
+			Gibs[] gibs = gameObject.GetComponentsInChildren<Gibs>();
+			foreach(Gibs g in gibs)
 			{
 				if(isScoreZombie)
 				{
