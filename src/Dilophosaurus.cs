@@ -158,7 +158,6 @@ public class Dilophosaurus : Enemy
 	}
 	void Bite()
 	{
-		Vector3 forward = transform.forward;
 		isAttacking = false;
 		RaycastHit hitInfo;
 		// The line follows the current facing rather than the player, so a player who has stepped

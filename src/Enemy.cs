@@ -480,8 +480,6 @@ public class Enemy : MonoBehaviour {
             failed = Direction.Back;
         }
         else if (slice.Index() == player.SliceIndex() && !player.IsDead()) {
-            Vector3 target = player.transform.position;
-            float dx = target.x - groundPosition.x;
             // Get some space first
             if (!(failedDirections.Contains(Direction.Back))) {
                 preferredDirection = Vector3.back;

@@ -252,7 +252,7 @@ public class MainPlayer : MonoBehaviour
 		{
 			// Flips each renderer; called once in Start to hide the skeleton and then repeatedly
 			// to make it flicker during a shock.
-			renderer.enabled = !renderer.renderer.enabled;
+			renderer.enabled = !renderer.enabled;
 		}
 	}
 

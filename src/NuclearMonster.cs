@@ -158,8 +158,6 @@ public class NuclearMonster : Enemy
 	
 	private void Grab()
 	{
-		Vector3 forward = transform.forward;
-		
 		isAttacking = false;
 		RaycastHit hit;
 		

@@ -17,7 +17,7 @@ public class PlayerHarmingExplosion : MonoBehaviour
 		//add an explosive component away from the center
 		Vector3 toPos = pos - transform.position;
 		toPos.y = 0;
-		force = toPos.normalized * Mathf.Min (200);
+		force = toPos.normalized * 200.0f;
 		
 		force += Vector3.up * 250.0f;
 		return force;
