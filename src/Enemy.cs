@@ -349,7 +349,7 @@ public class Enemy : MonoBehaviour {
         transform.position = groundPosition + Vector3.up * hopHeight;
         // Allowed x range is -1 to under 10; an enemy outside it dies. Enemies with ignoreClaims
         // may wander off the lanes.
-        if(transform.position.x < -1.0f || transform.position.x >= 10.0f) {
+        if(transform.position.x < -1.0f || transform.position.x >= PlayerController.laneWidth) {
             if (!ignoreClaims) {
                 explode(Vector3.zero, DestructionEffect.None);
                 return;

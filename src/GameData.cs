@@ -36,7 +36,7 @@ public class GameData : MonoBehaviour {
 
 	private static int numCoins = 0;
 	private static int[] itemLevel = new int[10];
-	private static int[] characters = new int[11];
+	private static int[] characters = new int[(int)CharacterType.COUNT];
 	public static int curCharacter = 0;
 	public static int firstCrateDone = 0;
 	private static int tutorialDone = 0;
